@@ -1,0 +1,42 @@
+using System;
+using System.Xml;
+using UnityEngine;
+
+
+namespace Cyvatix.Core
+{
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
+    public sealed class BoolXMLDeserializerAttribute : XMLAttributeBase, ITypeXMLDeserializer
+    {
+        public XMLDeserializer Deserializer { get; set; }
+
+        public Type TargetType
+        {
+            get { return typeof(bool); }
+        }
+
+        public bool Deserialize(XmlReader reader, out object result)
+        {
+            try
+            {
+                // The reader moves to the child text node first. An empty element has no value and
+                // gives false.
+                reader.Read();
+                if (reader.HasValue)
+                {
+                    // Accepts the XML boolean forms "true", "false", "1" and "0".
+                    result = reader.ReadContentAsBoolean();
+                    return true;
+                }
+                result = false;
+                return false;
+            }
+            catch (FormatException)
+            {
+                Debug.LogError(string.Format("Некорректный тип входных данных."));
+                result = false;
+                return false;
+            }
+        }
+    }
+}

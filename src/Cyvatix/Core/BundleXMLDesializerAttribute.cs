@@ -1,0 +1,78 @@
+using System;
+using System.Collections.Generic;
+using System.Xml;
+using UnityEngine;
+
+
+namespace Cyvatix.Core
+{
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
+    public class BundleXMLDesializerAttribute : XMLAttributeBase, ITypeXMLDeserializer
+    {
+        public XMLDeserializer Deserializer { get; set; }
+
+        public Type TargetType
+        {
+            get { return typeof(Bundle); }
+        }
+
+        public bool Deserialize(XmlReader reader, out object result)
+        {
+            var bundle = new Bundle();
+
+            // Skips forward to the start of the items element. If it is never found, the reader
+            // reaches the end of the input and this loop does not stop.
+            while (reader.Name != BUNDLE_ITEMS || !reader.IsStartElement())
+            {
+                reader.Read();
+            }
+
+            // An empty items element returns the empty bundle but reports false.
+            if (reader.IsEmptyElement)
+            {
+                result = bundle;
+                return false;
+            }
+
+            while (reader.Name != BUNDLE_ITEMS ||
+                   reader.NodeType != XmlNodeType.EndElement)
+            {
+                if (!reader.HasAttributes)
+                {
+                    reader.Read();
+                    continue;
+                }
+
+                var valueType = reader.GetAttribute(VALUE_TYPE_ATTRIBUTE);
+                if (valueType == null)
+                {
+                    reader.Read();
+                    continue;
+                }
+
+                // Nodes whose value type has no registered deserializer are skipped.
+                if (!Deserializer.TypeDeserializerDictionary.ContainsKey(valueType))
+                {
+                    reader.Read();
+                    continue;
+                }
+
+                object obj;
+                // The nested deserializer must move the reader forward, otherwise this loop does
+                // not stop.
+                Deserializer.TypeDeserializerDictionary[valueType].Deserialize(reader, out obj);
+
+                if (obj is KeyValuePair<string, object>)
+                {
+                    var pair = (KeyValuePair<string, object>)obj;
+                    // Pairs with a null value are not added to the bundle.
+                    if (pair.Value != null)
+                        bundle.SetValue(pair.Key, pair.Value);
+                }
+            }
+
+            result = bundle;
+            return true;
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using UnityEngine.Events;
+using System;
+using System.Runtime.InteropServices;
+
+
+namespace Cyvatix.Core
+{
+    /// <summary>
+    /// A concrete non-generic subclass is needed for the event to be serialized and shown in the
+    /// inspector.
+    /// </summary>
+    [Serializable, ComVisible(false)]
+    /// <summary> Событие с переменной типа bool передаваемой в параметр. </summary>
+    public class EventBool : UnityEvent<bool> { }
+}

@@ -1,0 +1,40 @@
+using System;
+using System.Xml;
+using UnityEngine;
+
+
+namespace Cyvatix.Core
+{
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
+    public sealed class IntXMLDeserializerAttribute : XMLAttributeBase, ITypeXMLDeserializer
+    {
+        public XMLDeserializer Deserializer { get; set; }
+
+        public Type TargetType
+        {
+            get { return typeof(int); }
+        }
+
+        public bool Deserialize(XmlReader reader, out object result)
+        {
+            try
+            {
+                // An empty element has no text node, so the result is 0 and false.
+                reader.Read();
+                if (reader.HasValue)
+                {
+                    result = reader.ReadContentAsInt();
+                    return true;
+                }
+                result = 0;
+                return false;
+            }
+            catch (FormatException)
+            {
+                Debug.LogError(string.Format("Некорректный тип входных данных"));
+                result = 0;
+                return false;
+            }
+        }
+    }
+}

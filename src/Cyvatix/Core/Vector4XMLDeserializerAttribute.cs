@@ -1,0 +1,49 @@
+using UnityEngine;
+using System.Xml;
+using System;
+
+namespace Cyvatix.Core
+{
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
+    public sealed class Vector4XMLDeserializerAttribute : XMLAttributeBase, ITypeXMLDeserializer
+    {
+        public XMLDeserializer Deserializer { get ; set; }
+        public Type TargetType { get { return typeof(Vector4); } }
+
+        /// <summary>
+        /// Reads one node past the current element; the text content must follow directly.
+        /// </summary>
+        public bool Deserialize(XmlReader reader, out object result)
+        {
+            try
+            {
+                reader.Read();
+                
+                if (reader.HasValue)
+                {
+                    // Expects four comma-separated components, e.g. "0,1,2,3" gives (0, 1, 2, 3).
+                    string[] values = reader.ReadContentAsString().Split(new char[] { ',' });
+                    result = (new Vector4(Convert.ToSingle(values[0]),
+                                          Convert.ToSingle(values[1]),
+                                          Convert.ToSingle(values[2]),
+                                          Convert.ToSingle(values[3])));
+                    return true;
+                }
+                else
+                {
+                    // Empty content yields Vector4.zero, and this method still returns true.
+                    result = default(Vector4);
+                    return true;
+                }
+            }
+            catch (FormatException)
+            {
+                Debug.LogError(string.Format("Некорректный тип входных данных -> {0}.", "vector4"));
+
+                // A conversion error also yields Vector4.zero with a true result.
+                result = default(Vector4);
+                return true;
+            }
+        }
+    }
+}

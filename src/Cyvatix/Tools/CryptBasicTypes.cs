@@ -1,0 +1,16 @@
+namespace Cyvatix.Tools
+{
+    /// <summary>
+    /// Обработчик простых типов данных.
+    /// </summary>
+    [FloatXORCryptAttribute]
+    [IntXORCryptAttribute]
+    [Vector2XORCryptAttribute]
+    [Vector3XORCryptAttribute]
+    [Vector4XORCryptAttribute]
+    [RectXORCryptAttribute]
+    [StringListXORCryptAttribute]
+    public class CryptBasicTypes : Crypt
+    {
+    }
+}

@@ -1,0 +1,47 @@
+using UnityEngine;
+using VALMELIO.Foundation;
+
+namespace VALMELIO.Resources
+{
+    public sealed class ResourceManager
+    {
+        public static ResourceManager Instance => Singleton<ResourceManager>.Instance;
+
+        /// <summary>
+        /// True only between a non-null Initialize and Release; passing null to Initialize leaves
+        /// this false.
+        /// </summary>
+        public bool IsInitialized => Settings != null;
+
+        public ResourceManagerSettings Settings { get; private set; }
+
+        public void Initialize(ResourceManagerSettings settings)
+        {
+            Settings = settings;
+        }
+
+        public void Release()
+        {
+            Settings = null;
+        }
+
+        public Resource GetResource(string resourceGroupName, string resourceName)
+        {
+            var resourceGroup = GetResourceGroup(resourceGroupName);
+            var resource = resourceGroup.GetResource(resourceName);
+
+            return resource;
+        }
+
+        /// <summary>
+        /// Before Initialize, or after Release, Settings is null and this throws
+        /// NullReferenceException.
+        /// </summary>
+        public ResourceGroup GetResourceGroup(string resourceGroupName)
+        {
+            var resourceGroup = Settings.GetResourceGroup(resourceGroupName);
+
+            return resourceGroup;
+        }
+    }
+}
