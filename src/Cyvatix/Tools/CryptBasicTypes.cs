@@ -10,6 +10,7 @@ namespace Cyvatix.Tools
     [Vector4XORCryptAttribute]
     [RectXORCryptAttribute]
     [StringListXORCryptAttribute]
+    [StringXORCryptAttribute]
     public class CryptBasicTypes : Crypt
     {
     }

@@ -1,0 +1,91 @@
+using System.Collections;
+using System.Collections.Generic;
+using Cyvatix.Core;
+using Game.Assistants;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.Framework
+{
+    public class QueueTests : EngineTest
+    {
+        [Fact]
+        public void InitialiserHolderActivatesItsChildrenAndGoesOnceTheyHaveRemovedThemselves()
+        {
+            GameObject holder = null;
+            GameObject child = null;
+            Host.Build(() =>
+            {
+                holder = new GameObject("Initialisers");
+                holder.AddComponent<RalvoVio.Core.Initialiser>();
+                child = new GameObject("Prefabs");
+                child.SetActive(false);
+                child.transform.SetParent(holder.transform);
+                child.AddComponent<Cyvatix.Tools.PrefabManagerInitialiser>();
+            });
+
+            Assert.True(child.activeSelf);
+            Host.Advance(0.2f);
+
+            Assert.True(child == null);
+            Assert.True(holder == null);
+        }
+
+        [Fact]
+        public void MainThreadAssistantRunsActionsOnLaterFramesInOrder()
+        {
+            Host.Build(() => Create<MainThreadAssistant>());
+            var done = new List<int>();
+
+            MainThreadAssistant.Instance.Enqueue(() => done.Add(1));
+            MainThreadAssistant.Instance.Enqueue(() => done.Add(2));
+            Assert.Empty(done);
+
+            Host.Step();
+            Assert.Equal(new[] { 1 }, done);
+            Host.Advance(0.3f);
+            Assert.Equal(new[] { 1, 2 }, done);
+        }
+
+        private static IEnumerator Record(List<string> log, string name, float seconds)
+        {
+            log.Add(name + " start");
+            yield return new WaitForSeconds(seconds);
+            yield return true;
+            log.Add(name + " end");
+        }
+
+        [Fact]
+        public void CoroutineQueueRunsRoutinesOneAtATimeInOrderNeverInsideEnqueue()
+        {
+            var log = new List<string>();
+            var queue = new CoroutineQueue();
+
+            queue.Enqueue(Record(log, "a", 0.5f));
+            queue.Enqueue(Record(log, "b", 0.1f));
+            Assert.Empty(log);
+
+            Host.Advance(1);
+
+            Assert.Equal(new[] { "a start", "a end", "b start", "b end" }, log);
+
+            queue.Enqueue(Record(log, "c", 0));
+            Host.Advance(0.2f);
+            Assert.Equal("c end", log[log.Count - 1]);
+        }
+
+        [Fact]
+        public void NamedCoroutinesAreKnownUntilTheyEnd()
+        {
+            var log = new List<string>();
+
+            CoroutineManager.LaunchCoroutine("load", Record(log, "load", 0.5f));
+
+            Assert.Equal(new[] { "load start" }, log);
+            Assert.True(CoroutineManager.IsCoroutineLaunched("load"));
+            Assert.False(CoroutineManager.IsCoroutineLaunched("other"));
+            Host.Advance(1);
+            Assert.False(CoroutineManager.IsCoroutineLaunched("load"));
+        }
+    }
+}
