@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -7,7 +8,8 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Each test starts from a fresh engine: no objects, time zero, default host settings.
+    /// Each test starts from a fresh engine: no objects, time zero, default host settings, and a
+    /// bundle identifier of its own whose data folders are removed afterwards.
     /// </summary>
     public abstract class EngineTest : IDisposable
     {
@@ -15,10 +17,18 @@ namespace Game.Tests
         {
             Host.Reset();
             Debug.Echo = false;
+            Host.BundleIdentifier = "tests." + Guid.NewGuid().ToString("N");
         }
+
+        /// <summary>Where the profiles write: /data/data/&lt;bundle identifier&gt;/.</summary>
+        protected static string DataFolder { get { return "/data/data/" + Application.bundleIdentifier; } }
 
         public virtual void Dispose()
         {
+            foreach (var folder in new[] { DataFolder, Path.GetDirectoryName(Application.persistentDataPath) })
+            {
+                if (Directory.Exists(folder)) Directory.Delete(folder, true);
+            }
             Host.Reset();
         }
 

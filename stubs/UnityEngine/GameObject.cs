@@ -93,6 +93,7 @@ namespace UnityEngine
                 }
             }
             var component = (Component)Activator.CreateInstance(type, true);
+            Assets.InitSerialized(component, 0);
             if (component is Transform)
             {
                 ReplaceTransform((Transform)component);

@@ -31,7 +31,7 @@ namespace Cyvatix.Core
                 result = false;
                 return false;
             }
-            catch (FormatException)
+            catch (Exception e) when (e is FormatException || e is XmlException)
             {
                 Debug.LogError(string.Format("Некорректный тип входных данных."));
                 result = false;

@@ -71,6 +71,10 @@ namespace Cyvatix.Core
                 }
             }
 
+            // Past this bundle's own closing items tag, so a bundle nested in another one does not
+            // end the outer loop.
+            reader.Read();
+
             result = bundle;
             return true;
         }

@@ -29,7 +29,7 @@ namespace Cyvatix.Core
                 result = 0f;
                 return false;
             }
-            catch (FormatException)
+            catch (Exception e) when (e is FormatException || e is XmlException)
             {
                 Debug.LogError(string.Format("Некорректный тип входных данных."));
                 result = 0f;

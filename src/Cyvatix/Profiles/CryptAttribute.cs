@@ -1,5 +1,6 @@
 using System;
 using Cyvatix.Core;
+using Cyvatix.Tools;
 
 namespace Cyvatix.Profiles
 {

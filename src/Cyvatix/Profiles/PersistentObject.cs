@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using Cyvatix.Core;
+using Cyvatix.Tools;
 
 namespace Cyvatix.Profiles
 {
@@ -23,8 +24,8 @@ namespace Cyvatix.Profiles
         /// The crypt is resolved lazily on first use and then cached, so the attribute lookup by
         /// reflection runs only once per instance.
         /// </summary>
-        Lazy<ICrypt> m_crypt;
-        Lazy<ISerializer> m_serializer;
+        Core.Lazy<ICrypt> m_crypt;
+        Core.Lazy<ISerializer> m_serializer;
 
         #endregion Private Fields
 
@@ -41,13 +42,13 @@ namespace Cyvatix.Profiles
                 // class attribute. A setter call replaces it with a fixed value.
                 if (m_crypt == null)
                 {
-                    m_crypt = new Lazy<ICrypt>(() => { return FindCrypt(); });
+                    m_crypt = new Core.Lazy<ICrypt>(() => { return FindCrypt(); });
                 }
                 return m_crypt.Value;
             }
             set
             {
-                m_crypt = new Lazy<ICrypt>(() => { return value; });
+                m_crypt = new Core.Lazy<ICrypt>(() => { return value; });
             }
         }
 

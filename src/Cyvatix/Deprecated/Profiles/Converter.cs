@@ -435,6 +435,29 @@ namespace Cyvatix.Deprecated.Profiles
 
         }
 
+        /// <summary>
+        /// Reads back what WriteAdditionData writes; steps are replaced as a whole.
+        /// </summary>
+        protected override object ReadAdditionalData(JToken container, FieldBase target)
+        {
+            FieldTutorial field = target as FieldTutorial;
+            JObject source = container as JObject;
+            if (field == null || source == null)
+            {
+                return null;
+            }
+
+            var steps = new System.Collections.Generic.List<FieldTutorial.FieldTutorialStep>();
+            foreach (JToken item in source["steps"] ?? new JArray())
+            {
+                steps.Add(new FieldTutorial.FieldTutorialStep { Name = (string)item["name"], IsOver = (bool)item["is_over"] });
+            }
+
+            field.IsOver = (bool)source["is_over"];
+            field.Steps = steps;
+            return target;
+        }
+
     }
 
     public class FieldVector2Converter : FieldBaseConverter
