@@ -29,6 +29,7 @@ namespace Game.Tests
             {
                 if (Directory.Exists(folder)) Directory.Delete(folder, true);
             }
+            VALMELIO.Resources.ResourceManager.Instance.Release();
             Host.Reset();
         }
 

@@ -5,6 +5,7 @@ namespace UnityEngine
     {
         public static int width { get; set; } = 1080;
         public static int height { get; set; } = 1920;
+        public static float dpi { get; set; } = 440;
     }
 
     public class Camera : Behaviour

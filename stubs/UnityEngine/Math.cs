@@ -145,5 +145,6 @@ namespace UnityEngine
         public static float Clamp01(float value) { return value < 0 ? 0 : value > 1 ? 1 : value; }
         public static int FloorToInt(float f) { return (int)Math.Floor(f); }
         public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
+        public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
     }
 }

@@ -15,6 +15,7 @@ namespace Cyvatix.Adaptation
             if (SceneManager.IsInit)
             {
                 Destroy(gameObject);
+                return;
             }
 
             if (m_SceneSettings == null)

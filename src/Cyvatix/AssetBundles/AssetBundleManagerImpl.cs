@@ -190,7 +190,7 @@ namespace Cyvatix.AssetBundles
                 
                 // The dependency operations are queued after the main bundle, so the main bundle
                 // starts downloading first.
-                string[] dependencies = AssetBundleManifest.GetAllDependencies(assetBundleName);
+                string[] dependencies = AssetBundleManifest.GetAllDependencies(name);
                 if (dependencies.Length > 0)
                 {
                     foreach (string dependency in dependencies)

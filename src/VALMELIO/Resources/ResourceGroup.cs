@@ -40,7 +40,7 @@ namespace VALMELIO.Resources
         }
         public void RemoveResource(Resource resource)
         {
-            resource.Group = this;
+            resource.Group = null;
             ResourceList.Remove(resource);
         }
 

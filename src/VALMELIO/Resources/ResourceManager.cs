@@ -1,5 +1,5 @@
 using UnityEngine;
-using VALMELIO.Foundation;
+using Cyvatix.Core;
 
 namespace VALMELIO.Resources
 {

@@ -1,0 +1,9 @@
+namespace Cyvatix.UI
+{
+    /// <summary>
+    /// Панель интерфейса.
+    /// </summary>
+    public interface IUiPanel
+    {
+    }
+}
