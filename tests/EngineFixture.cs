@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -16,8 +18,38 @@ namespace Game.Tests
         protected EngineTest()
         {
             Host.Reset();
+            ForgetProjectStatics();
             Debug.Echo = false;
             Host.BundleIdentifier = "tests." + Guid.NewGuid().ToString("N");
+        }
+
+        /// <summary>
+        /// As a new process would: every Singleton&lt;T&gt; of the project gets a fresh instance and
+        /// no SingletonGlobal&lt;T&gt; counts as quit.
+        /// </summary>
+        private static void ForgetProjectStatics()
+        {
+            foreach (var type in typeof(Cyvatix.Core.Singleton<>).Assembly.GetTypes())
+            {
+                if (type.IsClass && !type.IsAbstract && !type.ContainsGenericParameters && type.GetConstructor(Type.EmptyTypes) != null)
+                {
+                    typeof(Cyvatix.Core.Singleton<>).MakeGenericType(type).GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static)
+                        .SetValue(null, Activator.CreateInstance(typeof(Cyvatix.Core.Lazy<>).MakeGenericType(type)));
+                }
+                for (var t = type.BaseType; t != null; t = t.BaseType)
+                {
+                    if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(Cyvatix.Core.SingletonGlobal<>))
+                    {
+                        t.GetField("isDestroyed", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+                    }
+                }
+            }
+        }
+
+        /// <summary>An initialiser woken with its settings asset, as a scene holds it.</summary>
+        protected static void Initialise<T>(string field, string asset) where T : Component
+        {
+            Host.Build(() => Host.Set(Create<T>(), field, Resources.Load(asset)));
         }
 
         /// <summary>Where the profiles write: /data/data/&lt;bundle identifier&gt;/.</summary>

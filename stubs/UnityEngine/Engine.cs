@@ -161,3 +161,10 @@ namespace UnityEngine
         public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
     }
 }
+
+namespace UnityEngine
+{
+    public class Texture2D : Object
+    {
+    }
+}

@@ -24,7 +24,7 @@ namespace Cyvatix.Chartboost
 			else
 			{
 				// Without settings the wrapper is never initialised; only an error is logged.
-				Debug.LogError("[PlayfabInitializer] Настройки не заданы.");
+				Debug.LogError("[ChartboostInitializer] Настройки не заданы.");
 			}
             Utils.DestroyComponent(this, autoDestroy: true);
         }

@@ -100,6 +100,7 @@ namespace Cyvatix.Chartboost
 			}
 
 			m_settings = settings;
+			onResult.SafeInvoke(true);
 		}
 
 		public void Connect()
@@ -392,6 +393,8 @@ namespace Cyvatix.Chartboost
 				// both handlers, so one show raises one result.
 				Chartboost.didCompleteRewardedVideo += OnCompleteRewardedVideo;
 				Chartboost.didDismissRewardedVideo += OnDismissRewardedVideo;
+				// A shown video is spent; the next show needs a new cache.
+				IsLoaded = false;
 				Chartboost.showRewardedVideo(m_location);
 			}
 
@@ -518,6 +521,7 @@ namespace Cyvatix.Chartboost
 				// handlers.
 				Chartboost.didDisplayInterstitial += OnDisplayInterstitial;
 				Chartboost.didDismissInterstitial += OnDismissInterstitial;
+				IsLoaded = false;
 				Chartboost.showInterstitial(m_location);
 			}
 

@@ -6,7 +6,6 @@ using PlayFab;
 using PlayFab.ClientModels;
 using Cyvatix.Playfab;
 using Cyvatix.Core;
-using Cyvatix.Core.Extensions;
 
 namespace Cyvatix.Playfab
 {

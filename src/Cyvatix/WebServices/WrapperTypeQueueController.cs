@@ -130,6 +130,8 @@ namespace Cyvatix.WebServices
                         }
 
                     }
+
+                    onResult();
                 }
             });
         }
