@@ -12,7 +12,7 @@ namespace Game.Tests.Framework
     public class PrefabTests : EngineTest
     {
         [Fact]
-        public void ToolsInitialiserRegistersThePrefabsThatBothManagersCreate()
+        public void BothInitialisersRegisterThePrefabsThatTheirManagersCreate()
         {
             var initialiser = new GameObject("Initialiser");
             Host.Build(() => Host.Set(initialiser.AddComponent<Cyvatix.Tools.PrefabManagerInitialiser>(), "m_settings", Resources.Load("Tests/ToolsPrefabs")));
@@ -27,7 +27,9 @@ namespace Game.Tests.Framework
             Assert.False(box.transform.Find("Lid").gameObject.activeSelf);
 
             Assert.Null(Cyvatix.Core.PrefabManager.Create("Box"));
-            Assert.True(Cyvatix.Core.PrefabManager.Initialize(Resources.Load<PrefabManagerSettings>("Tests/CorePrefabs")));
+            Initialise<Cyvatix.WebServices.PrefabManagerInitialiser>("m_settings", "Tests/CorePrefabs");
+            Host.Step();
+            Assert.True(Cyvatix.Core.PrefabManager.IsInitialized);
             Assert.False(Cyvatix.Core.PrefabManager.Initialize(Resources.Load<PrefabManagerSettings>("Tests/CorePrefabs")));
             Assert.NotNull(Cyvatix.Core.PrefabManager.Create<Marker>("Box"));
             Assert.Null(Cyvatix.Core.PrefabManager.Create("Crate"));
