@@ -11,10 +11,8 @@ using GoogleMobileAds.Api;
 using Game.Assistants;
 using Game.UI;
 using Game.Skins;
-using AddsOn.GoogleInappBilling;
 using Parse;
 using Analytics;
-using AddsOn.Flurry;
 using PlayFab;
 using PlayFab.ClientModels;
 
@@ -150,7 +148,7 @@ public class GameplaySceneController:MonoBehaviour
 		{
 			if (!value)
 			{
-				SingletonGlobal<AppodealController>.Instance.HideBanner();
+				AdMobWrapper.Instance.HideBanner("Default");
 			}
 			if (m_profileAd != null)
 			{

@@ -55,14 +55,16 @@ namespace UnityEngine
 
         public static NetworkReachability internetReachability { get { return Host.InternetReachability; } }
 
-        /// <summary>&lt;data root&gt;/&lt;bundleIdentifier&gt;/files; the root comes from UNITY_DATA_ROOT, else the temp folder.</summary>
+        /// <summary>&lt;data root&gt;/&lt;bundleIdentifier&gt;/files, created as Unity does; the root comes from UNITY_DATA_ROOT, else the temp folder.</summary>
         public static string persistentDataPath
         {
             get
             {
                 var root = Environment.GetEnvironmentVariable("UNITY_DATA_ROOT");
                 if (string.IsNullOrEmpty(root)) root = Path.Combine(Path.GetTempPath(), "unity-data");
-                return Path.Combine(root, bundleIdentifier, "files");
+                var path = Path.Combine(root, bundleIdentifier, "files");
+                Directory.CreateDirectory(path);
+                return path;
             }
         }
 
