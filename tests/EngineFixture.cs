@@ -18,7 +18,7 @@ namespace Game.Tests
         protected EngineTest()
         {
             Host.Reset();
-            ForgetProjectStatics();
+            ForgetStatics();
             Debug.Echo = false;
             Host.BundleIdentifier = "tests." + Guid.NewGuid().ToString("N");
         }
@@ -27,7 +27,7 @@ namespace Game.Tests
         /// As a new process would: every Singleton&lt;T&gt; of the project gets a fresh instance and
         /// no SingletonGlobal&lt;T&gt; counts as quit.
         /// </summary>
-        private static void ForgetProjectStatics()
+        protected static void ForgetStatics()
         {
             foreach (var type in typeof(Cyvatix.Core.Singleton<>).Assembly.GetTypes())
             {
