@@ -33,6 +33,11 @@ public static class AdColony
         {
             s_available.Clear();
             Shown.Clear();
+            OnVideoStarted = null;
+            OnVideoFinished = null;
+            OnVideoFinishedWithInfo = null;
+            OnV4VCResult = null;
+            OnAdAvailabilityChange = null;
         };
     }
 

@@ -59,6 +59,16 @@ namespace ChartboostSDK
                 s_interstitials.Clear();
                 s_videos.Clear();
                 Shown.Clear();
+                didInitialize = null;
+                didCacheInterstitial = null;
+                didFailToLoadInterstitial = null;
+                didDisplayInterstitial = null;
+                didDismissInterstitial = null;
+                didCacheRewardedVideo = null;
+                didFailToLoadRewardedVideo = null;
+                didDisplayRewardedVideo = null;
+                didDismissRewardedVideo = null;
+                didCompleteRewardedVideo = null;
             };
         }
 

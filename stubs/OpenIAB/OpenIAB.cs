@@ -16,11 +16,27 @@ public class OpenIABEventManager : MonoBehaviour
     public static event Action<int, string> purchaseFailedEvent;
     public static event Action<OnePF.Purchase> consumePurchaseSucceededEvent;
     public static event Action<string> consumePurchaseFailedEvent;
-#pragma warning disable 67
     public static event Action restoreSucceededEvent;
     public static event Action<string> restoreFailedEvent;
     public static event Action<string> transactionRestoredEvent;
-#pragma warning restore 67
+
+    static OpenIABEventManager()
+    {
+        Host.Resetting += () =>
+        {
+            billingSupportedEvent = null;
+            billingNotSupportedEvent = null;
+            queryInventorySucceededEvent = null;
+            queryInventoryFailedEvent = null;
+            purchaseSucceededEvent = null;
+            purchaseFailedEvent = null;
+            consumePurchaseSucceededEvent = null;
+            consumePurchaseFailedEvent = null;
+            restoreSucceededEvent = null;
+            restoreFailedEvent = null;
+            transactionRestoredEvent = null;
+        };
+    }
 
     internal static void BillingSupported(bool supported)
     {

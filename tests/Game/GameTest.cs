@@ -17,13 +17,14 @@ namespace Game.Tests.Game
             Host.Advance(5);
         }
 
-        /// <summary>The app is closed and started again: the same device, its files kept.</summary>
-        protected void Restart()
+        /// <summary>The app is closed and started again: the same device, its files kept; sign-in succeeds or not.</summary>
+        protected void Restart(bool signIn = true)
         {
             var bundle = Host.BundleIdentifier;
             Host.Reset();
             ForgetStatics();
             Host.BundleIdentifier = bundle;
+            UnityEngine.SocialPlatforms.Local.SignInSucceeds = signIn;
             Launch();
         }
 
