@@ -17,14 +17,17 @@ namespace Game.Tests.Game
             Host.Advance(5);
         }
 
-        /// <summary>The app is closed and started again: the same device, its files kept; sign-in succeeds or not.</summary>
-        protected void Restart(bool signIn = true)
+        /// <summary>
+        /// The app is closed and started again on the same device, its files kept; the services
+        /// start afresh, set up by beforeLaunch where a test needs it.
+        /// </summary>
+        protected void Restart(System.Action beforeLaunch = null)
         {
             var bundle = Host.BundleIdentifier;
             Host.Reset();
             ForgetStatics();
             Host.BundleIdentifier = bundle;
-            UnityEngine.SocialPlatforms.Local.SignInSucceeds = signIn;
+            if (beforeLaunch != null) beforeLaunch();
             Launch();
         }
 
@@ -44,6 +47,11 @@ namespace Game.Tests.Game
         protected static T At<T>(string path) where T : Component
         {
             return Player.Find(path).GetComponent<T>();
+        }
+
+        protected static void SignInFails()
+        {
+            UnityEngine.SocialPlatforms.Local.SignInSucceeds = false;
         }
 
         protected static UnityEngine.SocialPlatforms.Local Service { get { return (UnityEngine.SocialPlatforms.Local)Social.Active; } }

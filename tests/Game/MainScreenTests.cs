@@ -83,7 +83,7 @@ namespace Game.Tests.Game
             Host.Step();
             Assert.Equal("5", TextAt("Canvas/MainPanel/LeaderPoints"));
 
-            Restart(false);
+            Restart(SignInFails);
             Assert.Equal("Player", TextAt("Canvas/MainPanel/LeaderName"));
             Controller.UserPointsValue = 9;
             Host.Step();
@@ -119,7 +119,7 @@ namespace Game.Tests.Game
             Player.Click("Canvas/MainPanel/AchievementsButton");
             Assert.Equal(new[] { "leaderboard", "achievements" }, Service.ShownUI);
 
-            Restart(false);
+            Restart(SignInFails);
             UnityEngine.SocialPlatforms.Local.SignInSucceeds = true;
             Player.Click("Canvas/MainPanel/AchievementsButton");
             Host.Step();
