@@ -92,8 +92,6 @@ namespace UnityEngine
             set { SetParent(value); }
         }
 
-        public Transform root { get { return parent == null ? this : parent.root; } }
-
         public int childCount { get { return m_children.Count; } }
 
         public Transform GetChild(int index) { return m_children[index]; }

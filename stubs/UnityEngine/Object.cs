@@ -58,11 +58,6 @@ namespace UnityEngine
             Host.Destroy(obj, false);
         }
 
-        public static void Destroy(Object obj, float t)
-        {
-            Host.Destroy(obj, false);
-        }
-
         public static void DestroyImmediate(Object obj)
         {
             Host.Destroy(obj, true);
