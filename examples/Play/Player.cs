@@ -47,21 +47,25 @@ namespace Play
         /// <summary>Presses a Button or flips a Toggle, only where a finger could: active, interactable, not under a blocking CanvasGroup.</summary>
         public static bool Click(string path)
         {
-            var go = Find(path);
-            var selectable = go == null ? null : go.GetComponent<Selectable>();
-            if (selectable == null || !selectable.IsInteractable()) return false;
-            if (selectable is Button) ((Button)selectable).onClick.Invoke();
-            else if (selectable is Toggle) ((Toggle)selectable).isOn = !((Toggle)selectable).isOn;
-            Host.Step();
-            return true;
+            return Touch<Selectable>(path, selectable =>
+            {
+                if (selectable is Button) ((Button)selectable).onClick.Invoke();
+                else if (selectable is Toggle) ((Toggle)selectable).isOn = !((Toggle)selectable).isOn;
+            });
         }
 
         public static bool Toggle(string path, bool on)
         {
+            return Touch<Toggle>(path, toggle => toggle.isOn = on);
+        }
+
+        /// <summary>Acts on the widget at the path if a finger can reach it, then lets a frame pass.</summary>
+        private static bool Touch<T>(string path, Action<T> act) where T : Selectable
+        {
             var go = Find(path);
-            var toggle = go == null ? null : go.GetComponent<Toggle>();
-            if (toggle == null || !toggle.IsInteractable()) return false;
-            toggle.isOn = on;
+            var widget = go == null ? null : go.GetComponent<T>();
+            if (widget == null || !widget.IsInteractable()) return false;
+            act(widget);
             Host.Step();
             return true;
         }

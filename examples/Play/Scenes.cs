@@ -83,6 +83,15 @@ namespace Play
             return panel;
         }
 
+        /// <summary>A dialog's question with its yes, no and close buttons.</summary>
+        private static void Dialog(GameObject panel, string question, UnityAction yes, UnityAction no, UnityAction close)
+        {
+            Label("Text", panel.transform, question);
+            Button("YesButton", panel.transform, yes);
+            Button("NoButton", panel.transform, no);
+            Button("CloseButton", panel.transform, close);
+        }
+
         /// <summary>The title: services start, the player signs in, then the gameplay scene loads.</summary>
         private static void BuildStart()
         {
@@ -193,22 +202,14 @@ namespace Play
             Toggle("ChristmasTab", tabs.transform, tabs.OnChristmasCharacterSkinsToggleValueChangedEventHandler, tabGroup, false);
 
             var bonus = Add<BonusPointsPanel>(Panel("BonusPointsPanel", canvas.transform, false));
-            Label("Text", bonus.transform, "Посмотреть видео и получить 5000 тапов?");
-            Button("YesButton", bonus.transform, bonus.OnYesButtonEventHandler);
-            Button("NoButton", bonus.transform, bonus.OnNoButtonEventHandler);
-            Button("CloseButton", bonus.transform, bonus.OnCloseButtonEventHandler);
+            Dialog(bonus.gameObject, "Посмотреть видео и получить 5000 тапов?", bonus.OnYesButtonEventHandler, bonus.OnNoButtonEventHandler, bonus.OnCloseButtonEventHandler);
             var noAd = Add<NoAdPanel>(Panel("NoAdPanel", canvas.transform, false));
             Label("Text", noAd.transform, "Реклама недоступна");
             Button("CloseButton", noAd.transform, noAd.OnCloseButtonEventHandler);
             var noPointsCharacter = Add<NoPointsToUnlockCharacterSkinPanel>(Panel("NoPointsToUnlockCharacterSkinPanel", canvas.transform, false));
+            Dialog(noPointsCharacter.gameObject, "Не хватает тапов. Посмотреть видео?", noPointsCharacter.OnYesButtonEventHandler, noPointsCharacter.OnNoButtonEventHandler, noPointsCharacter.OnCloseButtonEventHandler);
             var noPointsItem = Add<NoPointsToUnlockItemSkinPanel>(Panel("NoPointsToUnlockItemSkinPanel", canvas.transform, false));
-            foreach (var panel in new MonoBehaviour[] { noPointsCharacter, noPointsItem })
-            {
-                Label("Text", panel.transform, "Не хватает тапов. Посмотреть видео?");
-                Button("YesButton", panel.transform, panel is NoPointsToUnlockItemSkinPanel ? (UnityAction)noPointsItem.OnYesButtonEventHandler : noPointsCharacter.OnYesButtonEventHandler);
-                Button("NoButton", panel.transform, panel is NoPointsToUnlockItemSkinPanel ? (UnityAction)noPointsItem.OnNoButtonEventHandler : noPointsCharacter.OnNoButtonEventHandler);
-                Button("CloseButton", panel.transform, panel is NoPointsToUnlockItemSkinPanel ? (UnityAction)noPointsItem.OnCloseButtonEventHandler : noPointsCharacter.OnCloseButtonEventHandler);
-            }
+            Dialog(noPointsItem.gameObject, "Не хватает тапов. Посмотреть видео?", noPointsItem.OnYesButtonEventHandler, noPointsItem.OnNoButtonEventHandler, noPointsItem.OnCloseButtonEventHandler);
             var loading = Panel("LoadingPanel", canvas.transform, false);
             var loadingImage = Add<Image>(loading);
             Label("Text", loading.transform, "Загрузка...");
