@@ -5,6 +5,7 @@ using System.Linq;
 using System.Text;
 using GoogleMobileAds.Api;
 using UnityEngine;
+using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;
 
 namespace Play
@@ -16,6 +17,9 @@ namespace Play
     {
         private static int s_logShown;
         private static readonly Dictionary<List<string>, int> s_adsShown = new Dictionary<List<string>, int>();
+        private static int s_serviceUiShown;
+        private static readonly Dictionary<string, string> s_scoresSeen = new Dictionary<string, string>();
+        private static readonly Dictionary<string, string> s_achievementsSeen = new Dictionary<string, string>();
 
         /// <summary>Registers the scenes and loads the title, as the device does at launch.</summary>
         public static void Launch()
@@ -24,6 +28,9 @@ namespace Play
             Host.LoadScene(Scenes.START);
             s_logShown = 0;
             s_adsShown.Clear();
+            s_serviceUiShown = 0;
+            s_scoresSeen.Clear();
+            s_achievementsSeen.Clear();
         }
 
         /// <summary>An object by its path from a root object, active or not; null if there is none.</summary>
@@ -70,7 +77,7 @@ namespace Play
             return true;
         }
 
-        /// <summary>The active objects on screen by path, with their texts and states, then the ads shown and what was logged since last time.</summary>
+        /// <summary>The active objects on screen by path, with their texts and states, then the ads shown, what the game service showed and recorded, and what was logged since last time.</summary>
         public static string Screen()
         {
             var text = new StringBuilder();
@@ -83,6 +90,11 @@ namespace Play
             Shown("Chartboost", ChartboostSDK.Chartboost.Shown, text);
             Shown("Unity Ads video", UnityEngine.Advertisements.Advertisement.Shown, text);
             Shown("AdColony video", AdColony.Shown, text);
+            var service = (Local)Social.Active;
+            foreach (var ui in service.ShownUI.Skip(s_serviceUiShown)) text.AppendLine("game service: " + ui);
+            s_serviceUiShown = service.ShownUI.Count;
+            Recorded("score reported: ", service.Scores, s_scoresSeen, text);
+            Recorded("achievement: ", service.Achievements, s_achievementsSeen, text);
             foreach (var line in Debug.Logged.Skip(s_logShown)) text.AppendLine("log: " + line);
             s_logShown = Debug.Logged.Count;
             return text.ToString();
@@ -97,6 +109,19 @@ namespace Play
             s_adsShown[shown] = shown.Count;
         }
 
+        /// <summary>What the game service recorded anew or changed since the last screen.</summary>
+        private static void Recorded<T>(string title, Dictionary<string, T> recorded, Dictionary<string, string> seen, StringBuilder text) where T : IFormattable
+        {
+            foreach (var entry in recorded)
+            {
+                var value = entry.Value.ToString(null, CultureInfo.InvariantCulture);
+                string before;
+                if (seen.TryGetValue(entry.Key, out before) && before == value) continue;
+                text.AppendLine(title + entry.Key + " " + value);
+                seen[entry.Key] = value;
+            }
+        }
+
         private static void Describe(Transform transform, string path, StringBuilder text)
         {
             var go = transform.gameObject;
@@ -108,13 +133,16 @@ namespace Play
             if (go.GetComponent<Button>() != null) parts.Add(go.GetComponent<Button>().IsInteractable() ? "[button]" : "[button, blocked]");
             var image = go.GetComponent<Image>();
             if (image != null && !image.enabled) return;
+            if (image != null && transform.parent != null && transform.parent.GetComponentInParent<Toggle>() != null) parts.Add("[image]");
             var sprite = go.GetComponent<SpriteRenderer>();
             if (sprite != null && sprite.enabled && sprite.color.a > 0) parts.Add("[sprite" + (sprite.color.a < 1 ? " alpha " + sprite.color.a.ToString("0.0", CultureInfo.InvariantCulture) : string.Empty) + "]");
             var particles = go.GetComponent<ParticleSystem>();
-            if (particles != null && particles.isPlaying) parts.Add("[playing]");
+            var audio = go.GetComponent<AudioSource>();
+            if ((particles != null && particles.isPlaying) || (audio != null && audio.isPlaying)) parts.Add("[playing]");
             var animator = go.GetComponent<Animator>();
             if (animator != null && animator.GetBool("Drink")) parts.Add("[Drink]");
             var isUi = transform.GetComponentInParent<Canvas>() != null;
+            if (isUi && transform.localScale != Vector3.one) parts.Add("[scale " + transform.localScale.x.ToString("0.00", CultureInfo.InvariantCulture) + "]");
             var shown = isUi ? path.Split('/').Length == 2 : go.name.EndsWith("(Clone)") || (transform.parent != null && transform.parent.name == "Backgrounds");
             if (parts.Count > 0 || shown)
             {

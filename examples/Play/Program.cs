@@ -12,6 +12,8 @@ namespace Play
         public static int Main(string[] args)
         {
             Host.BundleIdentifier = Environment.GetEnvironmentVariable("PLAY_BUNDLE_ID") ?? "com.example.tapper";
+            if (Environment.GetEnvironmentVariable("PLAY_NETWORK") == "off") Host.InternetReachability = NetworkReachability.NotReachable;
+            if (Environment.GetEnvironmentVariable("PLAY_SIGNIN") == "fail") UnityEngine.SocialPlatforms.Local.SignInSucceeds = false;
             Debug.Echo = false;
             Player.Launch();
             Host.Step();

@@ -109,7 +109,7 @@ namespace Play
 
             var canvas = Node("TitleCanvas", null);
             Add<Canvas>(canvas);
-            Label("Title", canvas.transform, "Качоци");
+            Label("Title", canvas.transform, string.Empty);
             Add<StartSceneController>(Node("StartSceneController", null), "m_nextSceneName", GAMEPLAY);
         }
 

@@ -9,25 +9,43 @@ namespace Game.Tests.Framework
 {
     public class QueueTests : EngineTest
     {
+        /// <summary>An initialiser that removes itself a second after it starts, as one waiting on a service would.</summary>
+        private class LateInitialiser : MonoBehaviour
+        {
+            private IEnumerator Start()
+            {
+                yield return new WaitForSeconds(1f);
+                Utils.DestroyComponent(this, true);
+            }
+        }
+
         [Fact]
         public void InitialiserHolderActivatesItsChildrenAndGoesOnceTheyHaveRemovedThemselves()
         {
             GameObject holder = null;
-            GameObject child = null;
+            GameObject prefabs = null;
+            GameObject late = null;
             Host.Build(() =>
             {
                 holder = new GameObject("Initialisers");
                 holder.AddComponent<RalvoVio.Core.Initialiser>();
-                child = new GameObject("Prefabs");
-                child.SetActive(false);
-                child.transform.SetParent(holder.transform);
-                child.AddComponent<Cyvatix.Tools.PrefabManagerInitialiser>();
+                prefabs = new GameObject("Prefabs");
+                prefabs.SetActive(false);
+                prefabs.transform.SetParent(holder.transform);
+                prefabs.AddComponent<Cyvatix.Tools.PrefabManagerInitialiser>();
+                late = new GameObject("Late");
+                late.SetActive(false);
+                late.transform.SetParent(holder.transform);
+                late.AddComponent<LateInitialiser>();
             });
 
-            Assert.True(child.activeSelf);
-            Host.Advance(0.2f);
+            Assert.True(prefabs.activeSelf && late.activeSelf);
+            Host.Advance(0.5f);
+            Assert.True(prefabs == null);
+            Assert.True(holder != null && late != null);
 
-            Assert.True(child == null);
+            Host.Advance(1f);
+            Assert.True(late == null);
             Assert.True(holder == null);
         }
 

@@ -41,6 +41,10 @@ namespace Game.Tests.Game
             Host.Advance(2);
             Assert.Equal("РАЗБЛОКИРОВАТЬ", TextAt(Christmas + "FatherFrost/UnlockButton/Label"));
             Assert.Equal(35, Player.Find(Christmas.TrimEnd('/')).transform.childCount);
+            Assert.True(Player.Click("Canvas/ShopPanel/Tabs/ItemsTab"));
+            Host.Advance(2);
+            Assert.False(At<Toggle>("Canvas/ShopPanel/Tabs/ChristmasTab").isOn);
+            Assert.Equal("150\nтапов", TextAt(Items + "Dumbbell2/Table/Price"));
 
             Assert.True(Player.Click("Canvas/ShopPanel/CloseButton"));
             Assert.False(Shown("Canvas/ShopPanel"));

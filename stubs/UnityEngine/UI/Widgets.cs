@@ -77,6 +77,12 @@ namespace UnityEngine.UI
             }
         }
 
+        /// <summary>Joins the group set in the scene, as the group setter does.</summary>
+        private void OnEnable()
+        {
+            group = m_Group;
+        }
+
         /// <summary>Raises onValueChanged when it changes; in a group, turning one on turns the others off.</summary>
         public bool isOn
         {
