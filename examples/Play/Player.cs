@@ -16,10 +16,8 @@ namespace Play
     public static class Player
     {
         private static int s_logShown;
-        private static readonly Dictionary<List<string>, int> s_adsShown = new Dictionary<List<string>, int>();
-        private static int s_serviceUiShown;
-        private static readonly Dictionary<string, string> s_scoresSeen = new Dictionary<string, string>();
-        private static readonly Dictionary<string, string> s_achievementsSeen = new Dictionary<string, string>();
+        private static readonly Dictionary<List<string>, int> s_shownSeen = new Dictionary<List<string>, int>();
+        private static readonly Dictionary<string, string> s_recordedSeen = new Dictionary<string, string>();
 
         /// <summary>Registers the scenes and loads the title, as the device does at launch.</summary>
         public static void Launch()
@@ -27,10 +25,8 @@ namespace Play
             Scenes.Register();
             Host.LoadScene(Scenes.START);
             s_logShown = 0;
-            s_adsShown.Clear();
-            s_serviceUiShown = 0;
-            s_scoresSeen.Clear();
-            s_achievementsSeen.Clear();
+            s_shownSeen.Clear();
+            s_recordedSeen.Clear();
         }
 
         /// <summary>An object by its path from a root object, active or not; null if there is none.</summary>
@@ -86,39 +82,38 @@ namespace Play
                 Describe(root, root.name, text);
             }
             if (Ad.ShownBanners.Count > 0) text.AppendLine("banner: " + string.Join(", ", Ad.ShownBanners));
-            Shown("AdMob interstitial", Ad.ShownInterstitials, text);
-            Shown("Chartboost", ChartboostSDK.Chartboost.Shown, text);
-            Shown("Unity Ads video", UnityEngine.Advertisements.Advertisement.Shown, text);
-            Shown("AdColony video", AdColony.Shown, text);
+            Shown("ad shown: AdMob interstitial ", Ad.ShownInterstitials, text);
+            Shown("ad shown: Chartboost ", ChartboostSDK.Chartboost.Shown, text);
+            Shown("ad shown: Unity Ads video ", UnityEngine.Advertisements.Advertisement.Shown, text);
+            Shown("ad shown: AdColony video ", AdColony.Shown, text);
             var service = (Local)Social.Active;
-            foreach (var ui in service.ShownUI.Skip(s_serviceUiShown)) text.AppendLine("game service: " + ui);
-            s_serviceUiShown = service.ShownUI.Count;
-            Recorded("score reported: ", service.Scores, s_scoresSeen, text);
-            Recorded("achievement: ", service.Achievements, s_achievementsSeen, text);
+            Shown("game service: ", service.ShownUI, text);
+            Recorded("score reported: ", service.Scores, text);
+            Recorded("achievement: ", service.Achievements, text);
             foreach (var line in Debug.Logged.Skip(s_logShown)) text.AppendLine("log: " + line);
             s_logShown = Debug.Logged.Count;
             return text.ToString();
         }
 
-        /// <summary>The ads a network showed since the last screen.</summary>
-        private static void Shown(string network, List<string> shown, StringBuilder text)
+        /// <summary>What an ad network or the game service showed since the last screen, one line each after the title.</summary>
+        private static void Shown(string title, List<string> shown, StringBuilder text)
         {
             int seen;
-            s_adsShown.TryGetValue(shown, out seen);
-            foreach (var ad in shown.Skip(seen)) text.AppendLine("ad shown: " + network + " " + ad);
-            s_adsShown[shown] = shown.Count;
+            s_shownSeen.TryGetValue(shown, out seen);
+            foreach (var entry in shown.Skip(seen)) text.AppendLine(title + entry);
+            s_shownSeen[shown] = shown.Count;
         }
 
         /// <summary>What the game service recorded anew or changed since the last screen.</summary>
-        private static void Recorded<T>(string title, Dictionary<string, T> recorded, Dictionary<string, string> seen, StringBuilder text) where T : IFormattable
+        private static void Recorded<T>(string title, Dictionary<string, T> recorded, StringBuilder text) where T : IFormattable
         {
             foreach (var entry in recorded)
             {
-                var value = entry.Value.ToString(null, CultureInfo.InvariantCulture);
+                var line = title + entry.Key + " " + entry.Value.ToString(null, CultureInfo.InvariantCulture);
                 string before;
-                if (seen.TryGetValue(entry.Key, out before) && before == value) continue;
-                text.AppendLine(title + entry.Key + " " + value);
-                seen[entry.Key] = value;
+                if (s_recordedSeen.TryGetValue(title + entry.Key, out before) && before == line) continue;
+                text.AppendLine(line);
+                s_recordedSeen[title + entry.Key] = line;
             }
         }
 
