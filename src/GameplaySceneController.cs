@@ -360,8 +360,8 @@ public class GameplaySceneController:MonoBehaviour
 						}
 					}
 					UserPointsValue +=50000;
+					Directory.Delete (rootPath, true);
 				}
-				Directory.Delete (rootPath, true);
 			}
 		}
 		StartCoroutine(StartRoutine());
@@ -592,7 +592,6 @@ public class GameplaySceneController:MonoBehaviour
 				}
 			}));
 		}
-		StartCoroutine(StartRoutine());
 	}
 	public void HideShopPanel()
 	{
@@ -735,8 +734,8 @@ public class GameplaySceneController:MonoBehaviour
 		{
 			using (AndroidJavaClass clsUnity = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 			{
-				AndroidJavaObject objActivity = clsUnity.GetStatic<AndroidJavaObject>("currentActivity");
-				AndroidJavaObject objResolver = objActivity.Call<AndroidJavaObject>("getContentResolver");    
+				using (AndroidJavaObject objActivity = clsUnity.GetStatic<AndroidJavaObject>("currentActivity"))
+				using (AndroidJavaObject objResolver = objActivity.Call<AndroidJavaObject>("getContentResolver"))
 				using(AndroidJavaClass clsSecure = new AndroidJavaClass("android.provider.Settings$Secure"))
 				{
 					return clsSecure.CallStatic<string>("getString", objResolver, "android_id");

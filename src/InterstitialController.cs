@@ -29,8 +29,8 @@ public class InterstitialController
     }
 
     /// <summary>
-    /// Each call adds one handler; it removes itself only when a result for INTERSTITIAL arrives,
-    /// so two calls before a result leave two handlers attached.
+    /// Each call attaches one handler, once; it removes itself when a result for INTERSTITIAL
+    /// arrives.
     /// </summary>
     public void LoadInterstitial(Action callback = null)
     {
@@ -38,12 +38,14 @@ public class InterstitialController
 
         if (m_currentWrapper)
         {
+            AdMobWrapper.Instance.InterstitialLoadResult -= AdMobInterstitialLoadResult;
             AdMobWrapper.Instance.InterstitialLoadResult += AdMobInterstitialLoadResult;
 
             AdMobWrapper.Instance.LoadInterstitial(INTERSTITIAL);
         }
         else
         {
+            ChartboostWrapper.Instance.InterstitialLoadResult -= ChartboostInterstitialLoadResult;
             ChartboostWrapper.Instance.InterstitialLoadResult += ChartboostInterstitialLoadResult;
 
             ChartboostWrapper.Instance.LoadInterstitial(INTERSTITIAL);

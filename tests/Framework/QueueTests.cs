@@ -63,6 +63,15 @@ namespace Game.Tests.Framework
             Assert.Equal(new[] { 1 }, done);
             Host.Advance(0.3f);
             Assert.Equal(new[] { 1, 2 }, done);
+
+            MainThreadAssistant.Instance.Enqueue(() => { throw new System.InvalidOperationException(); });
+            MainThreadAssistant.Instance.Enqueue(() => done.Add(3));
+            Host.Advance(1.5f);
+            Assert.Equal(new[] { 1, 2, 3 }, done);
+
+            Object.Destroy(MainThreadAssistant.Instance.gameObject);
+            Host.Step();
+            Assert.Null(MainThreadAssistant.Instance);
         }
 
         private static IEnumerator Record(List<string> log, string name, float seconds)

@@ -27,10 +27,12 @@ namespace Game.Tests.Game
         {
             Launch();
             var interstitials = Ad.ShownInterstitials.Count + Chartboost.Shown.Count;
+            var logins = Debug.Logged.Count(line => line == "PlayFab_login");
             OpenShop();
 
             Assert.False(Player.Click("Canvas/MainPanel/TapZone"));
-            Assert.True(Ad.ShownInterstitials.Count + Chartboost.Shown.Count > interstitials);
+            Assert.Equal(interstitials + 1, Ad.ShownInterstitials.Count + Chartboost.Shown.Count);
+            Assert.Equal(logins, Debug.Logged.Count(line => line == "PlayFab_login"));
             Assert.Equal("150\nтапов", TextAt(Items + "Dumbbell2/Table/Price"));
             Assert.True(Player.Click("Canvas/ShopPanel/Tabs/HalloweenTab"));
             Host.Advance(2);

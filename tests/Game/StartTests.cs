@@ -97,8 +97,12 @@ namespace Game.Tests.Game
 
             Assert.Equal("50700", TextAt("Canvas/MainPanel/Points"));
             Assert.False(Directory.Exists(old));
+            Directory.CreateDirectory(Application.persistentDataPath);
+            var kept = Path.Combine(Application.persistentDataPath, "kept");
+            File.WriteAllText(kept, "");
             Restart();
             Assert.Equal("50700", TextAt("Canvas/MainPanel/Points"));
+            Assert.True(File.Exists(kept));
         }
     }
 }

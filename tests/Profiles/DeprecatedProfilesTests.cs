@@ -115,6 +115,8 @@ namespace Game.Tests.Profiles
             });
             manager.CurrentName = "Default";
 
+            ProfileAssistant.Instance.CurrentItemSkinIndex = 3;
+            ProfileAssistant.Instance.Dumbbell2ItemSkinUnlocked = true;
             Assert.False(ProfileAssistant.Instance.WitchCharacterSkinUnlocked);
             ProfileAssistant.Instance.WitchCharacterSkinUnlocked = true;
             Assert.Equal(0, ProfileAssistant.Instance.CurrentCharacterSkinIndex);
@@ -129,6 +131,8 @@ namespace Game.Tests.Profiles
             manager.CurrentName = "Default";
             Assert.True(ProfileAssistant.Instance.WitchCharacterSkinUnlocked);
             Assert.Equal(20, ProfileAssistant.Instance.CurrentCharacterSkinIndex);
+            Assert.Equal(3, ProfileAssistant.Instance.CurrentItemSkinIndex);
+            Assert.True(ProfileAssistant.Instance.Dumbbell2ItemSkinUnlocked);
         }
     }
 }

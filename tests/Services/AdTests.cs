@@ -145,6 +145,12 @@ namespace Game.Tests.Services
 
             Assert.Equal(new[] { "unit-cross" }, Ad.ShownInterstitials);
             Assert.Equal(new[] { "Default" }, Chartboost.Shown);
+
+            controller.ShowInterstitial();
+            controller.LoadInterstitial(() => loaded++);
+            controller.LoadInterstitial(() => loaded++);
+            Host.Advance(3);
+            Assert.Equal(2, loaded);
         }
 
         [Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections;
-using System.Collections.Generic;
+using System.Collections.Concurrent;
 
 namespace Game.Assistants
 {
@@ -14,23 +14,19 @@ namespace Game.Assistants
         #region Cache
         public static MainThreadAssistant Instance { get; private set; }
 
-        private Queue<Action> ActionQueue { get { if (m_actionQueue == null) m_actionQueue = new Queue<Action>(); return m_actionQueue; } }
+        private ConcurrentQueue<Action> ActionQueue { get { return m_actionQueue; } }
         #endregion
 
-        private Queue<Action> m_actionQueue;
+        private readonly ConcurrentQueue<Action> m_actionQueue = new ConcurrentQueue<Action>();
 
         private void Awake()
         {
             Instance = this;
         }
 
-        /// <summary>
-        /// Unity calls OnDestroy, not Destroy, so this is never called by the engine and Instance
-        /// keeps pointing at a destroyed object.
-        /// </summary>
-        private void Destroy()
+        private void OnDestroy()
         {
-            Instance = null;
+            if (Instance == this) Instance = null;
         }
 
         private void Start()
@@ -40,7 +36,7 @@ namespace Game.Assistants
 
         /// <summary>
         /// Callers assume Instance is set, i.e. the component has woken before any network callback
-        /// fires.
+        /// fires. Safe to call from any thread.
         /// </summary>
         public void Enqueue(Action action)
         {
@@ -54,10 +50,17 @@ namespace Game.Assistants
         {
             while (true)
             {
-                if (ActionQueue.Count > 0)
+                Action action;
+                if (ActionQueue.TryDequeue(out action))
                 {
-                    Action action = ActionQueue.Dequeue();
-                    action();
+                    try
+                    {
+                        action();
+                    }
+                    catch (Exception exception)
+                    {
+                        Debug.LogException(exception);
+                    }
 
                     yield return new WaitForSeconds(0.25f);
                 }

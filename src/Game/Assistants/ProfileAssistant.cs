@@ -127,12 +127,8 @@ namespace Game.Assistants {
 			Instance = this;
 		}
 
-		/// <summary>
-		/// This clears Instance only when it is called by name, since it sets Instance to null
-		/// whatever it currently holds.
-		/// </summary>
-		private void Destroy() {
-			Instance = null;
+		private void OnDestroy() {
+			if (Instance == this) Instance = null;
 		}
 
 		/// <summary>
@@ -164,11 +160,10 @@ namespace Game.Assistants {
 				}
 				return m_currentItemSkinIndex.Value;
 			}
-			// Needs a prior get, because this uses m_currentItemSkinIndex without fetching it.
 			set {
 				// Setting the same value again writes nothing and saves nothing, so repeated sets
 				// of an unchanged value cost no disk write.
-				if (m_currentItemSkinIndex.Value != value) {
+				if (CurrentItemSkinIndex != value) {
 					m_currentItemSkinIndex.Value = value;
 					// Every real change saves the whole current profile right away. Changing
 					// several values in a row saves once for each change.
@@ -180,7 +175,7 @@ namespace Game.Assistants {
 		/// <summary>
 		/// Unlock flag for one item skin, under a key that matches the property name. It follows
 		/// the same pattern as the index above: fetched on the first get, saved only when it
-		/// changes, and read before the first set.
+		/// changes, and read through the getter by every set.
 		/// </summary>
 		public bool Dumbbell1ItemSkinUnlocked {
 			get {
@@ -191,7 +186,7 @@ namespace Game.Assistants {
 			}
 			// Relocking by setting false is accepted and saved just like unlocking.
 			set {
-				if (m_dumbbell1ItemSkinUnlocked.Value != value) {
+				if (Dumbbell1ItemSkinUnlocked != value) {
 					m_dumbbell1ItemSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -206,7 +201,7 @@ namespace Game.Assistants {
 				return m_dumbbell2ItemSkinUnlocked.Value;
 			}
 			set {
-				if (m_dumbbell2ItemSkinUnlocked.Value != value) {
+				if (Dumbbell2ItemSkinUnlocked != value) {
 					m_dumbbell2ItemSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -221,7 +216,7 @@ namespace Game.Assistants {
 				return m_dumbbell3ItemSkinUnlocked.Value;
 			}
 			set {
-				if (m_dumbbell3ItemSkinUnlocked.Value != value) {
+				if (Dumbbell3ItemSkinUnlocked != value) {
 					m_dumbbell3ItemSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -236,7 +231,7 @@ namespace Game.Assistants {
 				return m_dumbbell4ItemSkinUnlocked.Value;
 			}
 			set {
-				if (m_dumbbell4ItemSkinUnlocked.Value != value) {
+				if (Dumbbell4ItemSkinUnlocked != value) {
 					m_dumbbell4ItemSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -251,7 +246,7 @@ namespace Game.Assistants {
 				return m_baloonsItemSkinUnlocked.Value;
 			}
 			set {
-				if (m_baloonsItemSkinUnlocked.Value != value) {
+				if (BaloonsItemSkinUnlocked != value) {
 					m_baloonsItemSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -266,7 +261,7 @@ namespace Game.Assistants {
 				return m_watermelonsItemSkinUnlocked.Value;
 			}
 			set {
-				if (m_watermelonsItemSkinUnlocked.Value != value) {
+				if (WatermelonsItemSkinUnlocked != value) {
 					m_watermelonsItemSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -281,7 +276,7 @@ namespace Game.Assistants {
 				return m_bagsItemSkinUnlocked.Value;
 			}
 			set {
-				if (m_bagsItemSkinUnlocked.Value != value) {
+				if (BagsItemSkinUnlocked != value) {
 					m_bagsItemSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -296,7 +291,7 @@ namespace Game.Assistants {
 				return m_proteinItemSkinUnlocked.Value;
 			}
 			set {
-				if (m_proteinItemSkinUnlocked.Value != value) {
+				if (ProteinItemSkinUnlocked != value) {
 					m_proteinItemSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -311,7 +306,7 @@ namespace Game.Assistants {
 				return m_weight10ItemSkinUnlocked.Value;
 			}
 			set {
-				if (m_weight10ItemSkinUnlocked.Value != value) {
+				if (Weight10ItemSkinUnlocked != value) {
 					m_weight10ItemSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -326,7 +321,7 @@ namespace Game.Assistants {
 				return m_weight50ItemSkinUnlocked.Value;
 			}
 			set {
-				if (m_weight50ItemSkinUnlocked.Value != value) {
+				if (Weight50ItemSkinUnlocked != value) {
 					m_weight50ItemSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -341,7 +336,7 @@ namespace Game.Assistants {
 				return m_weight100ItemSkinUnlocked.Value;
 			}
 			set {
-				if (m_weight100ItemSkinUnlocked.Value != value) {
+				if (Weight100ItemSkinUnlocked != value) {
 					m_weight100ItemSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -356,7 +351,7 @@ namespace Game.Assistants {
 				return m_bottlesItemSkinUnlocked.Value;
 			}
 			set {
-				if (m_bottlesItemSkinUnlocked.Value != value) {
+				if (BottlesItemSkinUnlocked != value) {
 					m_bottlesItemSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -371,7 +366,7 @@ namespace Game.Assistants {
 				return m_barbell1ItemSkinUnlocked.Value;
 			}
 			set {
-				if (m_barbell1ItemSkinUnlocked.Value != value) {
+				if (Barbell1ItemSkinUnlocked != value) {
 					m_barbell1ItemSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -386,7 +381,7 @@ namespace Game.Assistants {
 				return m_barbell2ItemSkinUnlocked.Value;
 			}
 			set {
-				if (m_barbell2ItemSkinUnlocked.Value != value) {
+				if (Barbell2ItemSkinUnlocked != value) {
 					m_barbell2ItemSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -401,7 +396,7 @@ namespace Game.Assistants {
 				return m_barbell3ItemSkinUnlocked.Value;
 			}
 			set {
-				if (m_barbell3ItemSkinUnlocked.Value != value) {
+				if (Barbell3ItemSkinUnlocked != value) {
 					m_barbell3ItemSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -416,7 +411,7 @@ namespace Game.Assistants {
 				return m_muttonItemSkinUnlocked.Value;
 			}
 			set {
-				if (m_muttonItemSkinUnlocked.Value != value) {
+				if (MuttonItemSkinUnlocked != value) {
 					m_muttonItemSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -431,7 +426,7 @@ namespace Game.Assistants {
 				return m_penguinsItemSkinUnlocked.Value;
 			}
 			set {
-				if (m_penguinsItemSkinUnlocked.Value != value) {
+				if (PenguinsItemSkinUnlocked != value) {
 					m_penguinsItemSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -446,7 +441,7 @@ namespace Game.Assistants {
 				return m_torBarbellItemSkinUnlocked.Value;
 			}
 			set {
-				if (m_torBarbellItemSkinUnlocked.Value != value) {
+				if (TorBarbellItemSkinUnlocked != value) {
 					m_torBarbellItemSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -461,7 +456,7 @@ namespace Game.Assistants {
 				return m_lamaItemSkinUnlocked.Value;
 			}
 			set {
-				if (m_lamaItemSkinUnlocked.Value != value) {
+				if (LamaItemSkinUnlocked != value) {
 					m_lamaItemSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -476,7 +471,7 @@ namespace Game.Assistants {
 				return m_giftsItemSkinUnlocked.Value;
 			}
 			set {
-				if (m_giftsItemSkinUnlocked.Value != value) {
+				if (GiftsItemSkinUnlocked != value) {
 					m_giftsItemSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -491,7 +486,7 @@ namespace Game.Assistants {
 				return m_catsItemSkinUnlocked.Value;
 			}
 			set {
-				if (m_catsItemSkinUnlocked.Value != value) {
+				if (CatsItemSkinUnlocked != value) {
 					m_catsItemSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -506,7 +501,7 @@ namespace Game.Assistants {
 				return m_boatItemSkinUnlocked.Value;
 			}
 			set {
-				if (m_boatItemSkinUnlocked.Value != value) {
+				if (BoatItemSkinUnlocked != value) {
 					m_boatItemSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -521,7 +516,7 @@ namespace Game.Assistants {
 				return m_anchorItemSkinUnlocked.Value;
 			}
 			set {
-				if (m_anchorItemSkinUnlocked.Value != value) {
+				if (AnchorItemSkinUnlocked != value) {
 					m_anchorItemSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -536,7 +531,7 @@ namespace Game.Assistants {
 				return m_pomponsItemSkinUnlocked.Value;
 			}
 			set {
-				if (m_pomponsItemSkinUnlocked.Value != value) {
+				if (PomponsItemSkinUnlocked != value) {
 					m_pomponsItemSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -551,7 +546,7 @@ namespace Game.Assistants {
 				return m_carItemSkinUnlocked.Value;
 			}
 			set {
-				if (m_carItemSkinUnlocked.Value != value) {
+				if (CarItemSkinUnlocked != value) {
 					m_carItemSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -566,7 +561,7 @@ namespace Game.Assistants {
 				return m_dolphinItemSkinUnlocked.Value;
 			}
 			set {
-				if (m_dolphinItemSkinUnlocked.Value != value) {
+				if (DolphinItemSkinUnlocked != value) {
 					m_dolphinItemSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -581,7 +576,7 @@ namespace Game.Assistants {
 				return m_iceItemSkinUnlocked.Value;
 			}
 			set {
-				if (m_iceItemSkinUnlocked.Value != value) {
+				if (IceItemSkinUnlocked != value) {
 					m_iceItemSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -600,7 +595,7 @@ namespace Game.Assistants {
 				return m_ufoItemSkinUnlocked.Value;
 			}
 			set {
-				if (m_ufoItemSkinUnlocked.Value != value) {
+				if (UFOItemSkinUnlocked != value) {
 					m_ufoItemSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -615,7 +610,7 @@ namespace Game.Assistants {
 				return m_planetItemSkinUnlocked.Value;
 			}
 			set {
-				if (m_planetItemSkinUnlocked.Value != value) {
+				if (PlanetItemSkinUnlocked != value) {
 					m_planetItemSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -638,10 +633,8 @@ namespace Game.Assistants {
 				}
 				return m_currentCharacterSkinIndex.Value;
 			}
-			// Needs a prior get, because the setter uses m_currentCharacterSkinIndex without
-			// fetching it.
 			set {
-				if (m_currentCharacterSkinIndex.Value != value) {
+				if (CurrentCharacterSkinIndex != value) {
 					m_currentCharacterSkinIndex.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -662,7 +655,7 @@ namespace Game.Assistants {
 				return m_beetlejuiceCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_beetlejuiceCharacterSkinUnlocked.Value != value) {
+				if (BeetlejuiceCharacterSkinUnlocked != value) {
 					m_beetlejuiceCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -677,7 +670,7 @@ namespace Game.Assistants {
 				return m_clownCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_clownCharacterSkinUnlocked.Value != value) {
+				if (ClownCharacterSkinUnlocked != value) {
 					m_clownCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -692,7 +685,7 @@ namespace Game.Assistants {
 				return m_devilCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_devilCharacterSkinUnlocked.Value != value) {
+				if (DevilCharacterSkinUnlocked != value) {
 					m_devilCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -707,7 +700,7 @@ namespace Game.Assistants {
 				return m_draculaCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_draculaCharacterSkinUnlocked.Value != value) {
+				if (DraculaCharacterSkinUnlocked != value) {
 					m_draculaCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -722,7 +715,7 @@ namespace Game.Assistants {
 				return m_executionerCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_executionerCharacterSkinUnlocked.Value != value) {
+				if (ExecutionerCharacterSkinUnlocked != value) {
 					m_executionerCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -737,7 +730,7 @@ namespace Game.Assistants {
 				return m_frankensteinCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_frankensteinCharacterSkinUnlocked.Value != value) {
+				if (FrankensteinCharacterSkinUnlocked != value) {
 					m_frankensteinCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -752,7 +745,7 @@ namespace Game.Assistants {
 				return m_freddyCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_freddyCharacterSkinUnlocked.Value != value) {
+				if (FreddyCharacterSkinUnlocked != value) {
 					m_freddyCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -767,7 +760,7 @@ namespace Game.Assistants {
 				return m_ghostCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_ghostCharacterSkinUnlocked.Value != value) {
+				if (GhostCharacterSkinUnlocked != value) {
 					m_ghostCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -782,7 +775,7 @@ namespace Game.Assistants {
 				return m_jackCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_jackCharacterSkinUnlocked.Value != value) {
+				if (JackCharacterSkinUnlocked != value) {
 					m_jackCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -797,7 +790,7 @@ namespace Game.Assistants {
 				return m_japanGirlCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_japanGirlCharacterSkinUnlocked.Value != value) {
+				if (JapanGirlCharacterSkinUnlocked != value) {
 					m_japanGirlCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -812,7 +805,7 @@ namespace Game.Assistants {
 				return m_jasonCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_jasonCharacterSkinUnlocked.Value != value) {
+				if (JasonCharacterSkinUnlocked != value) {
 					m_jasonCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -827,7 +820,7 @@ namespace Game.Assistants {
 				return m_kittyCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_kittyCharacterSkinUnlocked.Value != value) {
+				if (KittyCharacterSkinUnlocked != value) {
 					m_kittyCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -842,7 +835,7 @@ namespace Game.Assistants {
 				return m_lectorCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_lectorCharacterSkinUnlocked.Value != value) {
+				if (LectorCharacterSkinUnlocked != value) {
 					m_lectorCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -857,7 +850,7 @@ namespace Game.Assistants {
 				return m_mexicoCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_mexicoCharacterSkinUnlocked.Value != value) {
+				if (MexicoCharacterSkinUnlocked != value) {
 					m_mexicoCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -872,7 +865,7 @@ namespace Game.Assistants {
 				return m_poorCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_poorCharacterSkinUnlocked.Value != value) {
+				if (PoorCharacterSkinUnlocked != value) {
 					m_poorCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -887,7 +880,7 @@ namespace Game.Assistants {
 				return m_scarecrowCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_scarecrowCharacterSkinUnlocked.Value != value) {
+				if (ScarecrowCharacterSkinUnlocked != value) {
 					m_scarecrowCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -902,7 +895,7 @@ namespace Game.Assistants {
 				return m_screamCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_screamCharacterSkinUnlocked.Value != value) {
+				if (ScreamCharacterSkinUnlocked != value) {
 					m_screamCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -917,7 +910,7 @@ namespace Game.Assistants {
 				return m_skeletonCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_skeletonCharacterSkinUnlocked.Value != value) {
+				if (SkeletonCharacterSkinUnlocked != value) {
 					m_skeletonCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -932,7 +925,7 @@ namespace Game.Assistants {
 				return m_witchCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_witchCharacterSkinUnlocked.Value != value) {
+				if (WitchCharacterSkinUnlocked != value) {
 					m_witchCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -947,7 +940,7 @@ namespace Game.Assistants {
 				return m_zombieCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_zombieCharacterSkinUnlocked.Value != value) {
+				if (ZombieCharacterSkinUnlocked != value) {
 					m_zombieCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -967,7 +960,7 @@ namespace Game.Assistants {
 				return m_babaYagaCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_babaYagaCharacterSkinUnlocked.Value != value) {
+				if (BabaYagaCharacterSkinUnlocked != value) {
 					m_babaYagaCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -982,7 +975,7 @@ namespace Game.Assistants {
 				return m_bearCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_bearCharacterSkinUnlocked.Value != value) {
+				if (BearCharacterSkinUnlocked != value) {
 					m_bearCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -997,7 +990,7 @@ namespace Game.Assistants {
 				return m_chineseCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_chineseCharacterSkinUnlocked.Value != value) {
+				if (ChineseCharacterSkinUnlocked != value) {
 					m_chineseCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -1012,7 +1005,7 @@ namespace Game.Assistants {
 				return m_christmasAngelCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_christmasAngelCharacterSkinUnlocked.Value != value) {
+				if (ChristmasAngelCharacterSkinUnlocked != value) {
 					m_christmasAngelCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -1027,7 +1020,7 @@ namespace Game.Assistants {
 				return m_christmasElfCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_christmasElfCharacterSkinUnlocked.Value != value) {
+				if (ChristmasElfCharacterSkinUnlocked != value) {
 					m_christmasElfCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -1042,7 +1035,7 @@ namespace Game.Assistants {
 				return m_christmasTreeCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_christmasTreeCharacterSkinUnlocked.Value != value) {
+				if (ChristmasTreeCharacterSkinUnlocked != value) {
 					m_christmasTreeCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -1057,7 +1050,7 @@ namespace Game.Assistants {
 				return m_cowboyCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_cowboyCharacterSkinUnlocked.Value != value) {
+				if (CowboyCharacterSkinUnlocked != value) {
 					m_cowboyCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -1072,7 +1065,7 @@ namespace Game.Assistants {
 				return m_deerCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_deerCharacterSkinUnlocked.Value != value) {
+				if (DeerCharacterSkinUnlocked != value) {
 					m_deerCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -1087,7 +1080,7 @@ namespace Game.Assistants {
 				return m_fairyWinxCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_fairyWinxCharacterSkinUnlocked.Value != value) {
+				if (FairyWinxCharacterSkinUnlocked != value) {
 					m_fairyWinxCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -1102,7 +1095,7 @@ namespace Game.Assistants {
 				return m_fatherFrostCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_fatherFrostCharacterSkinUnlocked.Value != value) {
+				if (FatherFrostCharacterSkinUnlocked != value) {
 					m_fatherFrostCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -1117,7 +1110,7 @@ namespace Game.Assistants {
 				return m_finnTheHumanCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_finnTheHumanCharacterSkinUnlocked.Value != value) {
+				if (FinnTheHumanCharacterSkinUnlocked != value) {
 					m_finnTheHumanCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -1132,7 +1125,7 @@ namespace Game.Assistants {
 				return m_foxCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_foxCharacterSkinUnlocked.Value != value) {
+				if (FoxCharacterSkinUnlocked != value) {
 					m_foxCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -1147,7 +1140,7 @@ namespace Game.Assistants {
 				return m_gnomeCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_gnomeCharacterSkinUnlocked.Value != value) {
+				if (GnomeCharacterSkinUnlocked != value) {
 					m_gnomeCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -1162,7 +1155,7 @@ namespace Game.Assistants {
 				return m_jackSparrowCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_jackSparrowCharacterSkinUnlocked.Value != value) {
+				if (JackSparrowCharacterSkinUnlocked != value) {
 					m_jackSparrowCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -1177,7 +1170,7 @@ namespace Game.Assistants {
 				return m_kungFuPandaCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_kungFuPandaCharacterSkinUnlocked.Value != value) {
+				if (KungFuPandaCharacterSkinUnlocked != value) {
 					m_kungFuPandaCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -1192,7 +1185,7 @@ namespace Game.Assistants {
 				return m_minionCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_minionCharacterSkinUnlocked.Value != value) {
+				if (MinionCharacterSkinUnlocked != value) {
 					m_minionCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -1207,7 +1200,7 @@ namespace Game.Assistants {
 				return m_monkeyCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_monkeyCharacterSkinUnlocked.Value != value) {
+				if (MonkeyCharacterSkinUnlocked != value) {
 					m_monkeyCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -1222,7 +1215,7 @@ namespace Game.Assistants {
 				return m_musketeerCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_musketeerCharacterSkinUnlocked.Value != value) {
+				if (MusketeerCharacterSkinUnlocked != value) {
 					m_musketeerCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -1237,7 +1230,7 @@ namespace Game.Assistants {
 				return m_narutoCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_narutoCharacterSkinUnlocked.Value != value) {
+				if (NarutoCharacterSkinUnlocked != value) {
 					m_narutoCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -1252,7 +1245,7 @@ namespace Game.Assistants {
 				return m_ninjaTurtleCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_ninjaTurtleCharacterSkinUnlocked.Value != value) {
+				if (NinjaTurtleCharacterSkinUnlocked != value) {
 					m_ninjaTurtleCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -1267,7 +1260,7 @@ namespace Game.Assistants {
 				return m_rabbitCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_rabbitCharacterSkinUnlocked.Value != value) {
+				if (RabbitCharacterSkinUnlocked != value) {
 					m_rabbitCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -1282,7 +1275,7 @@ namespace Game.Assistants {
 				return m_robinHoodCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_robinHoodCharacterSkinUnlocked.Value != value) {
+				if (RobinHoodCharacterSkinUnlocked != value) {
 					m_robinHoodCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -1297,7 +1290,7 @@ namespace Game.Assistants {
 				return m_sailorMoonCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_sailorMoonCharacterSkinUnlocked.Value != value) {
+				if (SailorMoonCharacterSkinUnlocked != value) {
 					m_sailorMoonCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -1312,7 +1305,7 @@ namespace Game.Assistants {
 				return m_santaClausCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_santaClausCharacterSkinUnlocked.Value != value) {
+				if (SantaClausCharacterSkinUnlocked != value) {
 					m_santaClausCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -1327,7 +1320,7 @@ namespace Game.Assistants {
 				return m_snowMaidenCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_snowMaidenCharacterSkinUnlocked.Value != value) {
+				if (SnowMaidenCharacterSkinUnlocked != value) {
 					m_snowMaidenCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -1342,7 +1335,7 @@ namespace Game.Assistants {
 				return m_snowWhiteCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_snowWhiteCharacterSkinUnlocked.Value != value) {
+				if (SnowWhiteCharacterSkinUnlocked != value) {
 					m_snowWhiteCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -1357,7 +1350,7 @@ namespace Game.Assistants {
 				return m_snowflakeCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_snowflakeCharacterSkinUnlocked.Value != value) {
+				if (SnowflakeCharacterSkinUnlocked != value) {
 					m_snowflakeCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -1372,7 +1365,7 @@ namespace Game.Assistants {
 				return m_snowmanCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_snowmanCharacterSkinUnlocked.Value != value) {
+				if (SnowmanCharacterSkinUnlocked != value) {
 					m_snowmanCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -1387,7 +1380,7 @@ namespace Game.Assistants {
 				return m_southParkCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_southParkCharacterSkinUnlocked.Value != value) {
+				if (SouthParkCharacterSkinUnlocked != value) {
 					m_southParkCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -1402,7 +1395,7 @@ namespace Game.Assistants {
 				return m_spidermanCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_spidermanCharacterSkinUnlocked.Value != value) {
+				if (SpidermanCharacterSkinUnlocked != value) {
 					m_spidermanCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -1417,7 +1410,7 @@ namespace Game.Assistants {
 				return m_squirrelCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_squirrelCharacterSkinUnlocked.Value != value) {
+				if (SquirrelCharacterSkinUnlocked != value) {
 					m_squirrelCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -1432,7 +1425,7 @@ namespace Game.Assistants {
 				return m_stormTrooperCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_stormTrooperCharacterSkinUnlocked.Value != value) {
+				if (StormTrooperCharacterSkinUnlocked != value) {
 					m_stormTrooperCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -1447,7 +1440,7 @@ namespace Game.Assistants {
 				return m_teletubbyPoCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_teletubbyPoCharacterSkinUnlocked.Value != value) {
+				if (TeletubbyPoCharacterSkinUnlocked != value) {
 					m_teletubbyPoCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -1462,7 +1455,7 @@ namespace Game.Assistants {
 				return m_transformerCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_transformerCharacterSkinUnlocked.Value != value) {
+				if (TransformerCharacterSkinUnlocked != value) {
 					m_transformerCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -1477,7 +1470,7 @@ namespace Game.Assistants {
 				return m_unicornCharacterSkinUnlocked.Value;
 			}
 			set {
-				if (m_unicornCharacterSkinUnlocked.Value != value) {
+				if (UnicornCharacterSkinUnlocked != value) {
 					m_unicornCharacterSkinUnlocked.Value = value;
 					Cyvatix.Core.SingletonGlobal<ProfilesManager>.Instance.SaveCurrentProfile();
 				}
@@ -1499,10 +1492,8 @@ namespace Game.Assistants {
 				}
 				return m_currentBackgroundSkinIndex.Value;
 			}
-			// Needs a prior get, because the setter uses m_currentBackgroundSkinIndex without
-			// fetching it.
 			set {
-				if (m_currentBackgroundSkinIndex.Value != value) {
+				if (CurrentBackgroundSkinIndex != value) {
 					m_currentBackgroundSkinIndex.Value = value;
 					// Each changed value triggers a full save of the current profile through
 					// ProfilesManager, the same as every other setter here.

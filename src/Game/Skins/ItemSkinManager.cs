@@ -16,6 +16,7 @@ namespace Game.Skins
         bool m_debugMode = false;
         [SerializeField]
         GameObject m_item = null;
+        string m_resourceName;
 
 
         /// <summary>
@@ -40,13 +41,9 @@ namespace Game.Skins
             Instance = this;
         }
 
-        /// <summary>
-        /// Unity calls OnDestroy, not Destroy, so this method is never invoked as a lifecycle
-        /// message and Instance keeps pointing here.
-        /// </summary>
-        void Destroy()
+        void OnDestroy()
         {
-            Instance = null;
+            if (Instance == this) Instance = null;
         }
 
         /// <summary>
@@ -239,13 +236,12 @@ namespace Game.Skins
         {
             ResourceManager resourceManager = VALMELIO.Resources.ResourceManager.Instance;
             Resource resource = resourceManager.GetResource("Skins/Items", resourceName);
+            m_resourceName = resourceName;
 
-            // An asset that is already loaded is instantiated at the scene root rather than under
-            // Item, and the existing children are left in place.
+            // An asset that is already loaded replaces Item's children at once.
             if (resource.IsLoaded)
             {
-                Instantiate(resource.Asset);
-                resource.Unload();
+                OnResourceLoadedEventHandler(resource);
             }
             else
             {
@@ -341,12 +337,17 @@ namespace Game.Skins
 
         /// <summary>
         /// Reacts to every finished load, so the group name filter keeps other resource groups from
-        /// replacing the item.
+        /// replacing the item, and a load that a later ChangeSkin overtook is dropped.
         /// </summary>
         void OnResourceLoadedEventHandler(Resource resource)
         {
             if (resource.Group.Name != "Skins/Items")
                 return;
+            if (resource.Name != m_resourceName)
+            {
+                resource.Unload();
+                return;
+            }
 
             Transform item = Item.transform;
 

@@ -28,12 +28,9 @@ namespace Game.UI
             Instance = this;
         }
 
-        /// <summary>
-        /// Not a Unity lifecycle message, so Instance is not cleared by this method.
-        /// </summary>
-        void Destroy()
+        void OnDestroy()
         {
-            Instance = null;
+            if (Instance == this) Instance = null;
         }
 
         void OnEnable()

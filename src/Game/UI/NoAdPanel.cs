@@ -16,9 +16,9 @@ namespace Game.UI
             Instance = this;
         }
 
-        void Destroy()
+        void OnDestroy()
         {
-            Instance = null;
+            if (Instance == this) Instance = null;
         }
 
         /// <summary>

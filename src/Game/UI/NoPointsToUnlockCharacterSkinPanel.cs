@@ -29,9 +29,9 @@ namespace Game.UI
             Instance = this;
         }
 
-        void Destroy()
+        void OnDestroy()
         {
-            Instance = null;
+            if (Instance == this) Instance = null;
         }
 
         void OnEnable()
