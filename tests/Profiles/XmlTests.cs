@@ -1,6 +1,8 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Text;
+using System.Threading.Tasks;
 using Cyvatix.Core;
 using UnityEngine;
 using Xunit;
@@ -37,12 +39,24 @@ namespace Game.Tests.Profiles
             bundle.SetValue("sound", true);
             bundle.SetValue("name", "Tap");
             bundle.SetValue("skins", new List<string> { "a", "b" });
-            bundle.SetValue("size", new Vector2(1, 2));
-            bundle.SetValue("place", new Vector3(1, 2, 3));
-            bundle.SetValue("tint", new Vector4(1, 2, 3, 4));
-            bundle.SetValue("area", new Rect(1, 2, 3, 4));
+            bundle.SetValue("size", new Vector2(1.5f, 2));
+            bundle.SetValue("place", new Vector3(1, 2.5f, 3));
+            bundle.SetValue("tint", new Vector4(1, 2, 3.5f, 4));
+            bundle.SetValue("area", new Rect(1, 2, 3, 4.5f));
+            var culture = CultureInfo.CurrentCulture;
+            var commaDecimals = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+            commaDecimals.NumberFormat.NumberDecimalSeparator = ",";
+            CultureInfo.CurrentCulture = commaDecimals;
 
-            var result = (Bundle)RoundTrip(bundle);
+            Bundle result;
+            try
+            {
+                result = (Bundle)RoundTrip(bundle);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
 
             Assert.Equal(bundle.Dictionary.Keys, result.Dictionary.Keys);
             Assert.Equal(3, result.GetValue<Bundle>("inner").GetValue<int>("level"));
@@ -56,6 +70,7 @@ namespace Game.Tests.Profiles
         [InlineData("Single", "2,5")]
         [InlineData("Int32", "many")]
         [InlineData("Boolean", "yes")]
+        [InlineData("Rect", "1,2")]
         public void BadTextIsReportedNotThrown(string type, string text)
         {
             var xml = "<rootItem><bundle valueType=\"Bundle\"><items>"
@@ -69,6 +84,23 @@ namespace Game.Tests.Profiles
 
             Assert.IsType<Bundle>(result);
             Assert.Contains(Debug.Logged, line => line.StartsWith("Error: Некорректный тип входных данных"));
+        }
+
+        [Fact]
+        public void ABundleWithoutItemsEndsAsAFailure()
+        {
+            var xml = "<rootItem><bundle valueType=\"Bundle\"></bundle></rootItem>";
+            var read = Task.Run(() =>
+            {
+                object result;
+                using (var deserializer = new XMLDeserializerBasicTypes(new MemoryStream(Encoding.UTF8.GetBytes(xml))))
+                {
+                    return deserializer.Deserialize(out result);
+                }
+            });
+
+            Assert.True(read.Wait(5000));
+            Assert.False(read.Result);
         }
     }
 }

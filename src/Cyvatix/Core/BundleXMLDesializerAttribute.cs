@@ -20,11 +20,15 @@ namespace Cyvatix.Core
         {
             var bundle = new Bundle();
 
-            // Skips forward to the start of the items element. If it is never found, the reader
-            // reaches the end of the input and this loop does not stop.
+            // Skips forward to the start of the items element. If it is never found, the end of
+            // the input returns the empty bundle and false.
             while (reader.Name != BUNDLE_ITEMS || !reader.IsStartElement())
             {
-                reader.Read();
+                if (!reader.Read())
+                {
+                    result = bundle;
+                    return false;
+                }
             }
 
             // An empty items element returns the empty bundle but reports false.

@@ -23,9 +23,8 @@ namespace Cyvatix.Core
 
                 writer.WriteAttributeString(VALUE_TYPE_ATTRIBUTE, TargetType.Name);
 
-                // ToString uses the current culture, so the decimal separator follows the
-                // machine's locale.
-                writer.WriteValue(value.ToString());
+                // Written in the XML number form that the deserializer reads, whatever the locale.
+                writer.WriteValue((float)value);
 
                 writer.WriteEndElement();
 

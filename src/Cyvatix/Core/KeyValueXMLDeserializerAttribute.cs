@@ -27,8 +27,9 @@ namespace Cyvatix.Core
                     var key = reader.GetAttribute(KEY_ATTRIBUTE);
                     if (!string.IsNullOrEmpty(key))
                     {
+                        var isEmpty = reader.IsEmptyElement;
                         reader.Read();
-                        if (!reader.IsEmptyElement)
+                        if (!isEmpty)
                         {
                             // Stops at the first node with attributes, which is taken as the typed
                             // value element.

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml;
 using UnityEngine;
 
@@ -22,21 +23,19 @@ namespace Cyvatix.Core
                 reader.Read();
                 if (reader.HasValue)
                 {
-                    // Expects four comma-separated numbers: x, y, width, height. Fewer values
-                    // throw IndexOutOfRangeException, which is not caught here.
+                    // Expects four comma-separated numbers with a dot for decimals: x, y, width,
+                    // height. Fewer values are reported like a bad number.
                     var values = reader.ReadContentAsString().Split(new char[] { ',' });
-                    // Convert.ToSingle follows the current culture, so a comma decimal separator
-                    // would break this format.
-                    result = new Rect(Convert.ToSingle(values[0]),
-                        Convert.ToSingle(values[1]),
-                        Convert.ToSingle(values[2]),
-                        Convert.ToSingle(values[3]));
+                    result = new Rect(Convert.ToSingle(values[0], CultureInfo.InvariantCulture),
+                        Convert.ToSingle(values[1], CultureInfo.InvariantCulture),
+                        Convert.ToSingle(values[2], CultureInfo.InvariantCulture),
+                        Convert.ToSingle(values[3], CultureInfo.InvariantCulture));
                     return true;
                 }
                 result = default(Rect);
                 return false;
             }
-            catch (FormatException ex)
+            catch (Exception ex) when (ex is FormatException || ex is IndexOutOfRangeException)
             {
                 Debug.LogError(string.Format("Некорректный тип входных данных -> {0}.", ex.Message));
                 result = default(Rect);

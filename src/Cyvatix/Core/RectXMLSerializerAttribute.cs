@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Xml;
 using System;
+using System.Globalization;
 
 namespace Cyvatix.Core
 {
@@ -25,7 +26,7 @@ namespace Cyvatix.Core
 
                 writer.WriteAttributeString(VALUE_TYPE_ATTRIBUTE, TargetType.Name);
 
-                writer.WriteValue(string.Format("{0},{1},{2},{3}", v.x, v.y, v.width, v.height));
+                writer.WriteValue(string.Format(CultureInfo.InvariantCulture, "{0},{1},{2},{3}", v.x, v.y, v.width, v.height));
 
                 writer.WriteEndElement();
 

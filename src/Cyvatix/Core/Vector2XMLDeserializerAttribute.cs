@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml;
 using UnityEngine;
 
@@ -22,18 +23,18 @@ namespace Cyvatix.Core
                 reader.Read();
                 if (reader.HasValue)
                 {
-                    // Expects "x,y". Fewer parts throw IndexOutOfRangeException, which is not
-                    // caught here. Extra parts are ignored.
+                    // Expects "x,y". Fewer parts are reported like a bad number. Extra parts are
+                    // ignored.
                     var values = reader.ReadContentAsString().Split(new char[] { ',' });
                     result = new Vector2(
-                        Convert.ToSingle(values[0]),
-                        Convert.ToSingle(values[1]));
+                        Convert.ToSingle(values[0], CultureInfo.InvariantCulture),
+                        Convert.ToSingle(values[1], CultureInfo.InvariantCulture));
                     return true;
                 }
                 result = default(Vector2);
                 return false;
             }
-            catch (FormatException ex)
+            catch (Exception ex) when (ex is FormatException || ex is IndexOutOfRangeException)
             {
                 Debug.LogError(string.Format("Некорректный тип входных данных -> {0}.", ex.Message));
                 result = default(Vector2);

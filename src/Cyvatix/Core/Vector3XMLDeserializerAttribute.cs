@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Xml;
 using System;
+using System.Globalization;
 
 namespace Cyvatix.Core
 {
@@ -25,9 +26,9 @@ namespace Cyvatix.Core
                     // Expects comma-separated components, e.g. "1.5,2,3" gives (1.5, 2, 3); at
                     // least three parts are needed.
                     string[] values = reader.ReadContentAsString().Split(new char[] { ',' });
-                    result = (new Vector3(Convert.ToSingle(values[0]),
-                                          Convert.ToSingle(values[1]),
-                                          Convert.ToSingle(values[2])));
+                    result = (new Vector3(Convert.ToSingle(values[0], CultureInfo.InvariantCulture),
+                                          Convert.ToSingle(values[1], CultureInfo.InvariantCulture),
+                                          Convert.ToSingle(values[2], CultureInfo.InvariantCulture)));
                     return true;
                 }
                 else
@@ -37,10 +38,9 @@ namespace Cyvatix.Core
                     return false;
                 }
             }
-            catch (FormatException)
+            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
             {
-                // Only a FormatException from the number conversion is caught; other exceptions
-                // reach the caller.
+                // A bad number or too few parts is reported; other exceptions reach the caller.
                 Debug.LogError(string.Format("Некорректный тип входных данных -> {0}.", "vector3"));
                 result = default(Vector3);
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml;
 using UnityEngine;
 
@@ -25,7 +26,7 @@ namespace Cyvatix.Core
 
                 writer.WriteAttributeString(VALUE_TYPE_ATTRIBUTE, TargetType.Name);
 
-                writer.WriteValue(string.Format("{0},{1},{2}", v.x, v.y, v.z));
+                writer.WriteValue(string.Format(CultureInfo.InvariantCulture, "{0},{1},{2}", v.x, v.y, v.z));
 
                 writer.WriteEndElement();
 

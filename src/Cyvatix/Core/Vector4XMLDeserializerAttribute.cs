@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Xml;
 using System;
+using System.Globalization;
 
 namespace Cyvatix.Core
 {
@@ -23,10 +24,10 @@ namespace Cyvatix.Core
                 {
                     // Expects four comma-separated components, e.g. "0,1,2,3" gives (0, 1, 2, 3).
                     string[] values = reader.ReadContentAsString().Split(new char[] { ',' });
-                    result = (new Vector4(Convert.ToSingle(values[0]),
-                                          Convert.ToSingle(values[1]),
-                                          Convert.ToSingle(values[2]),
-                                          Convert.ToSingle(values[3])));
+                    result = (new Vector4(Convert.ToSingle(values[0], CultureInfo.InvariantCulture),
+                                          Convert.ToSingle(values[1], CultureInfo.InvariantCulture),
+                                          Convert.ToSingle(values[2], CultureInfo.InvariantCulture),
+                                          Convert.ToSingle(values[3], CultureInfo.InvariantCulture)));
                     return true;
                 }
                 else
@@ -36,13 +37,13 @@ namespace Cyvatix.Core
                     return true;
                 }
             }
-            catch (FormatException)
+            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
             {
                 Debug.LogError(string.Format("Некорректный тип входных данных -> {0}.", "vector4"));
 
-                // A conversion error also yields Vector4.zero with a true result.
+                // A conversion error yields Vector4.zero with a false result.
                 result = default(Vector4);
-                return true;
+                return false;
             }
         }
     }
