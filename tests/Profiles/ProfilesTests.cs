@@ -43,6 +43,8 @@ namespace Game.Tests.Profiles
             Assert.Equal(new List<string> { "Default" }, fresh.CurrentProfile.GetValue<List<string>>("skins"));
             Assert.Equal(new Vector3(1, 2, 3), fresh.CurrentProfile.GetValue<Vector3>("place"));
 
+            Assert.True(ProfilesManager.CreateProfile("Carol"));
+            Assert.False(ProfilesManager.RenameProfile("Alice", "Carol"));
             Assert.True(ProfilesManager.RenameProfile("Alice", "Bob"));
             Assert.False(File.Exists(ProfilesManager.GetProfileSavePath("Alice")));
             Assert.True(File.Exists(ProfilesManager.GetProfileSavePath("Bob")));

@@ -93,7 +93,7 @@ namespace Cyvatix.Profiles
 
             /// Проверить - существует ли профиль с требуемым именем.
             var result = m_profiles.Find(t => { return t.Name == name; });
-            if (result != null)
+            if (result != null || name == settingsFileName)
             { return false; }
 
             ///Создать новый профиль.
@@ -169,18 +169,15 @@ namespace Cyvatix.Profiles
             if (!this.IsInitialized) { return false; }
 
             Profile result = GetProfile(name);
-            if (result == null)
+            if (result == null || GetProfile(newName) != null || newName == settingsFileName)
             { return false; }
-
-            // Если файл существует - удаляем его
-            string fileName = Path.Combine(this.GetSavePath(), name);
-            if (File.Exists(fileName))
-            { File.Delete(fileName); }
 
             result.Name = newName;
 
-            //Сохраняем переиминованый профиль
-            this.SaveProfile(result);
+            //Сохраняем переиминованый профиль и, если файл существует, удаляем старый
+            string fileName = Path.Combine(this.GetSavePath(), name);
+            if (this.SaveProfile(result) && File.Exists(fileName))
+            { File.Delete(fileName); }
 
             // If the renamed profile was current, it is set current again so Settings stores the
             // new name.
@@ -272,11 +269,11 @@ namespace Cyvatix.Profiles
             bool res = false;
             if (profile == null)
             {
-                // A profile not yet in memory is added to the list even when its load fails,
-                // leaving an entry with an empty bundle.
+                // A profile not yet in memory is added to the list only when its load succeeds.
                 profile = new Profile();
                 res = profile.Load(name);
-                m_profiles.Add(profile);
+                if (res)
+                { m_profiles.Add(profile); }
                 return res;
             }
 
@@ -288,6 +285,8 @@ namespace Cyvatix.Profiles
         {
             // This reads every file in the save directory. Only the extensionless "save" file is
             // skipped, and any other file is treated as a profile.
+            // A file that fails to load is passed over; the result is false, the others still load.
+            bool result = true;
             string[] files = Directory.GetFiles(GetSavePath());
             foreach (var file in files) {
                 // The extension is stripped but the profile path has none, so a file such as
@@ -299,10 +298,10 @@ namespace Cyvatix.Profiles
                 }
 
                 if(!this.LoadProfile(fileName)) {
-                    return false;
+                    result = false;
                 }
             }
-            return true;
+            return result;
         }
 
         public bool LoadAll()

@@ -17,10 +17,7 @@ namespace Cyvatix.Settings
 
             return 0;
         }
-        /// <summary>
-        /// The value is parsed as int but returned widened to float.
-        /// </summary>
-        public static float GetInt(ConstantInfo constantInfo)
+        public static int GetInt(ConstantInfo constantInfo)
         {
             if (CheckCorrectConstant(constantInfo, ConstantsTypes.TypeInt))
             { return Convert.ToInt32(constantInfo.Value); }
@@ -197,10 +194,7 @@ namespace Cyvatix.Settings
             var constant = instance.constants.GetConstant(key);
             return ConstantConverter.GetFloat(constant);
         }
-        /// <summary>
-        /// The result is returned as a float even though the name says int.
-        /// </summary>
-        public static float GetInt(string key)
+        public static int GetInt(string key)
         {
             var constant = instance.constants.GetConstant(key);
             return ConstantConverter.GetInt(constant);

@@ -65,7 +65,7 @@ namespace Cyvatix.Settings
             var constant = instance.constants.GetConstant(key);
             return ConstantConverter.GetFloat(constant);
         }
-        public static float GetInt(string key)
+        public static int GetInt(string key)
         {
             var constant = instance.constants.GetConstant(key);
             return ConstantConverter.GetInt(constant);

@@ -43,13 +43,14 @@ namespace Cyvatix.Deprecated.Profiles
             }
             set
             {
+                // Clamped to [0;1], so 1.5 is stored as 1 and -0.2 as 0. OnChange receives the
+                // clamped value, and only when it differs from the stored one.
+                value = Mathf.Clamp01(value);
                 if (m_value == value)
                 {
                     return;
                 }
-                // Clamped to [0;1], so 1.5 is stored as 1 and -0.2 as 0. OnChange receives the
-                // clamped value.
-                m_value = Mathf.Clamp01(value);
+                m_value = value;
                 OnChange.Invoke(m_value);
 
             }

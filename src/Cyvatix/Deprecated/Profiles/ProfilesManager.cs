@@ -533,7 +533,7 @@ namespace Cyvatix.Deprecated.Profiles
 
 		private Newtonsoft.Json.Bson.BsonWriter GetWriterBSON(string path)
 		{
-			System.IO.FileStream stream = new System.IO.FileStream(path, System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+			System.IO.FileStream stream = new System.IO.FileStream(path, System.IO.FileMode.Create, System.IO.FileAccess.Write);
 
 			if(stream == null)
 				return null;
