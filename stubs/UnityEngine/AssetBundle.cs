@@ -79,6 +79,12 @@ namespace UnityEngine
             return asset;
         }
 
+        /// <summary>Frees the bundle; the assets already loaded from it stay.</summary>
+        public void Unload(bool unloadAllLoadedObjects)
+        {
+            m_Loaded.Clear();
+        }
+
         private AssetBundleRequest Request(Func<Object[]> load)
         {
             var request = new AssetBundleRequest { m_Load = load };

@@ -41,23 +41,30 @@ namespace Game.Tests.Interface
             var repository = Path.Combine(Path.GetTempPath(), "bundles-" + System.Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(repository);
             File.WriteAllText(Path.Combine(repository, "Repo"), @"{""assets"": {""AssetBundleManifest"": {""type"": ""UnityEngine.AssetBundleManifest"", ""fields"": {""m_Bundles"": [
-                {""Name"": ""ui.sd"", ""Hash"": ""1""}, {""Name"": ""ui.hd"", ""Hash"": ""2"", ""Dependencies"": [""shared""]}, {""Name"": ""shared"", ""Hash"": ""3""}]}}}}");
+                {""Name"": ""ui.sd"", ""Hash"": ""1""}, {""Name"": ""ui.hd"", ""Hash"": ""2"", ""Dependencies"": [""shared""]}, {""Name"": ""shared"", ""Hash"": ""3""}, {""Name"": ""extra"", ""Hash"": ""4""}]}}}}");
             File.WriteAllText(Path.Combine(repository, "ui.hd"), @"{""assets"": {""Button"": {""name"": ""Button""}}}");
             File.WriteAllText(Path.Combine(repository, "shared"), @"{""assets"": {""Font"": {""name"": ""Font""}}}");
+            File.WriteAllText(Path.Combine(repository, "extra"), @"{""assets"": {}}");
             try
             {
-                var settings = new AssetBundleManagerSettings { RepositoryPath = "file://" + repository, ManifestFileName = "Repo" };
+                var settings = new AssetBundleManagerSettings { RepositoryPath = "file://" + repository, ManifestFileName = "Missing" };
                 settings.SetAssetBundleVariants("ui", new[] { "hd", "sd" });
                 Assert.True(AssetBundleManager.Initialize(settings));
+                AssetBundleManager.DownloadAssetBundleManifest();
+                Host.Advance(0.5f);
+                settings.ManifestFileName = "Repo";
 
                 var manifest = AssetBundleManager.DownloadAssetBundleManifest();
                 Host.Advance(0.5f);
-                Assert.True(manifest.IsDone);
+                Assert.True(manifest.IsDone && !manifest.IsError);
+                Assert.Null(AssetBundleManager.DownloadAssetBundle("u"));
                 var downloads = AssetBundleManager.DownloadAssetBundleWithDependencies("ui");
                 Assert.Equal(2, downloads.Count);
-                Host.Advance(3);
+                AssetBundleManager.DownloadAssetBundleWithDependencies("ui");
+                AssetBundleManager.DownloadAssetBundle("extra");
+                Host.Advance(6);
 
-                Assert.Equal(new[] { "ui", "shared" }, AssetBundleManager.DownloadedAssetBundles.Keys);
+                Assert.Equal(new[] { "ui", "shared", "extra" }, AssetBundleManager.DownloadedAssetBundles.Keys);
                 var load = (LoadAssetOperation)AssetBundleManager.LoadAsset("ui", "Button");
                 Host.Advance(1);
                 Assert.True(load.IsDone);

@@ -72,6 +72,14 @@ namespace Game.Tests.Interface
             Assert.True(main.CanvasGroup.blocksRaycasts);
             Assert.Equal(new[] { "Main opened", "Dialog opened", "Dialog closed" }, log);
             Assert.False(UiController.IsOpen("Unknown"));
+
+            UiController.Open("DialogPage", new Dictionary<string, string> { { "Other", "Open" }, { "Dialog", "Open" } });
+            Host.Advance(0.2f);
+            Assert.True(UiController.IsOpen("DialogPage"));
+            UiController.Close("DialogPage", new Dictionary<string, string> { { "Other", "Close" }, { "Dialog", "Close" } });
+            Host.Advance(0.2f);
+            Assert.False(UiController.IsOpen("DialogPage"));
+            Assert.False(dialog.gameObject.activeSelf);
         }
     }
 }

@@ -337,7 +337,7 @@ namespace Cyvatix.AssetBundles
         {
             string[] manifestAssetBundleNames =
                 AssetBundleManifest.GetAllAssetBundlesWithVariant()
-                    .Where(x => x.StartsWith(assetBundleName))
+                    .Where(x => x.StartsWith(assetBundleName + "."))
                     .ToArray();
             
             if (manifestAssetBundleNames.Length == 0)
@@ -383,10 +383,6 @@ namespace Cyvatix.AssetBundles
                     if (l_operation.IsError)
                     {
                         Debug.LogErrorFormat("Не удалось загрузить манифест. Сообщение: {0}.", l_operation.ErrorMessage);
-
-                        // On failure the repository path is cleared, so later URLs are built from
-                        // an empty base.
-                        Settings.RepositoryPath = string.Empty;
                         
                         yield break;
                     }
@@ -418,10 +414,9 @@ namespace Cyvatix.AssetBundles
                         {
                             string l_assetBundleName = l_downloadAssetBundleOperation.AssetBundleName;
                             AssetBundle l_assetBundle = l_downloadAssetBundleOperation.AssetBundle;
-                            // Dictionary.Add throws if the same name is already present. The
-                            // duplicate check in DownloadAssetBundle guards this only for single
-                            // downloads.
-                            DownloadedAssetBundles.Add(l_assetBundleName, l_assetBundle);
+                            // A bundle queued twice (requested again before it finished, or a
+                            // shared dependency) is recorded once, under the latest download.
+                            DownloadedAssetBundles[l_assetBundleName] = l_assetBundle;
                         }
                     }
 

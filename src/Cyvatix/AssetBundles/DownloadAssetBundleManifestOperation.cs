@@ -69,8 +69,8 @@ namespace Cyvatix.AssetBundles
 		{
 		    IsStarted = true;
 		    
-			// Disposing the WWW at the end of the block releases the request. The loaded bundle
-			// stays referenced through the extracted manifest.
+			// Disposing the WWW at the end of the block releases the request. The manifest bundle
+			// is unloaded once the manifest is taken out of it; the manifest itself stays.
 			using (WWW l_www = StartFunc())
 			{
 				while (!l_www.isDone)
@@ -95,6 +95,7 @@ namespace Cyvatix.AssetBundles
 			        {
 			            AssetBundleManifest = l_asset as AssetBundleManifest;
 			        }
+			        l_www.assetBundle.Unload(false);
 			    }
 			}
 

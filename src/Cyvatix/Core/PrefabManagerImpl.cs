@@ -84,9 +84,14 @@ namespace Cyvatix.Core
                 return default(T);
             }
 
-            // Returns null if the prefab has no component of type T. The created object is still
-            // left in the scene.
-            return result.GetComponent<T>();
+            // Returns null if the prefab has no component of type T, and destroys the created
+            // object.
+            var component = result.GetComponent<T>();
+            if (component == null)
+            {
+                Destroy(result);
+            }
+            return component;
         }
 
         private GameObject FindPrefab(string name)

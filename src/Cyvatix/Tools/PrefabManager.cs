@@ -154,9 +154,12 @@ namespace Cyvatix.Tools
                 return null;
             }
 
-            // If the copy has no T on its root object this returns null, but the copy has still
-            // been created.
+            // If the copy has no T on its root object it is destroyed and null is returned.
             var component = gameObject.GetComponent<T>();
+            if (component == null)
+            {
+                Destroy(gameObject);
+            }
 
             return component;
         }

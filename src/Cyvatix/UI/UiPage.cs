@@ -74,9 +74,9 @@ namespace Cyvatix.UI
 		/// <param name="triggers"></param>
 		public void Open(Dictionary<string, string> triggers)
 		{
-			// The waiter expects as many showing panels as there are triggers. It is started
-			// before any panel is shown.
-			UiController.Instance.StartCoroutine(WaitAllShowing(triggers.Count()));
+			// The waiter expects as many showing panels as there are triggers for this page's
+			// panels. It is started before any panel is shown.
+			UiController.Instance.StartCoroutine(WaitAllShowing(triggers.Count(x => Panels.Any(p => p.name == x.Key))));
 
 			foreach (var l_trigger in triggers)
 			{
@@ -106,17 +106,17 @@ namespace Cyvatix.UI
 		/// <param name="triggers"> The triggers. </param>
 		public void Close(Dictionary<string, string> triggers)
 		{
-			// Expected hidden count: triggers whose panel was not already showing when the page
-			// opened.
-			UiController.Instance.StartCoroutine(WaitAllUnshowing(triggers.Count(x => this.m_panelsNameList.FirstOrDefault(y => y == x.Key) == null)));
+			// Expected hidden count: triggers for this page's panels whose panel was not already
+			// showing when the page opened.
+			UiController.Instance.StartCoroutine(WaitAllUnshowing(triggers.Count(x => Panels.Any(p => p.name == x.Key) && this.m_panelsNameList.FirstOrDefault(y => y == x.Key) == null)));
 
 			foreach (var l_trigger in triggers)
 			{
 				var l_panel = Panels.FirstOrDefault(x => x.name == l_trigger.Key);
 				if (l_panel == null)
 				{
-					// An unknown panel name ends the loop, so triggers after it are not processed.
-					return;
+					// An unknown panel name is passed over.
+					continue;
 				}
 
 				if (this.m_panelsNameList.Contains(l_panel.name))
