@@ -26,6 +26,7 @@ namespace Game.Tests.Services
             var log = new List<string>();
             admob.BannerShowResult += (s, e) => log.Add("banner " + e.Alias + " " + e.Success);
             admob.InterstitialLoadResult += (s, e) => log.Add("load " + e.Alias + " " + e.Success);
+            admob.InterstitialShowResult += (s, e) => log.Add("show " + e.Success);
 
             admob.ShowBanner("Default");
             admob.ShowBanner("Missing");
@@ -40,7 +41,7 @@ namespace Game.Tests.Services
             Assert.Empty(Ad.ShownBanners);
             Assert.Equal(new[] { Interstitial }, Ad.ShownInterstitials);
             Assert.False(admob.IsInterstitialLoad("Interstitial"));
-            Assert.Equal(new[] { "banner Default True", "banner Missing False", "load Interstitial True" }, log.OrderBy(l => l));
+            Assert.Equal(new[] { "banner Default True", "banner Missing False", "load Interstitial True", "show True" }, log.OrderBy(l => l));
         }
 
         [Fact]
@@ -69,6 +70,17 @@ namespace Game.Tests.Services
 
             Assert.Equal(new[] { "connect True", "video True", "interstitial True", "video True", "interstitial True" }, log);
             Assert.Equal(4, Chartboost.Shown.Count);
+
+            log.Clear();
+            chartboost.VideoLoadResult += (s, e) => log.Add("video load " + e.Success);
+            chartboost.InterstitialLoadResult += (s, e) => log.Add("interstitial load " + e.Success);
+            Host.InternetReachability = NetworkReachability.NotReachable;
+            chartboost.LoadVideo("rewardedVideo");
+            chartboost.LoadInterstitial("Interstitial");
+            Host.Advance(3);
+            Assert.Equal(new[] { "video load False", "interstitial load False" }, log);
+            Host.Advance(35);
+            Assert.Equal(2, log.Count);
         }
 
         [Fact]

@@ -45,6 +45,9 @@ namespace Game.Tests.Services
             Host.Advance(0.5f);
             Assert.Equal(new[] { "up True", "again False", "wrong False", "in True", "out True" }, results);
             Assert.False(parse.IsAuthenticated);
+            parse.SignIn("ann", "secret");
+            Host.Advance(0.5f);
+            Assert.Equal("ann", parse.UserName);
 
             var row = new ParseObject("Scores");
             row["points"] = 10;
@@ -70,6 +73,9 @@ namespace Game.Tests.Services
             Assert.Empty(rows);
             Assert.Contains("delete True", results);
             Assert.Contains("bad False", results);
+            parse.Release(ok => results.Add("release " + ok));
+            Host.Advance(0.5f);
+            Assert.Contains("release True", results);
         }
 
         [Fact]
@@ -118,6 +124,7 @@ namespace Game.Tests.Services
             Host.Advance(0.5f);
             Assert.Equal(new[] { "connect True", "products True", "buy False", "restore " }, results);
             Assert.Equal("0.99", billing.Settings.StoreProducts.GetData("Witch").Price);
+            Assert.True(billing.Settings.StoreProducts.GetData("Gift").IsLoaded);
 
             BillingStandIn.MarkOwned("com.example.tap.witch");
             BillingStandIn.MarkOwned("com.example.tap.no_ads");

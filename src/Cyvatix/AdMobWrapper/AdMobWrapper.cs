@@ -58,8 +58,10 @@ namespace Cyvatix.AdMobWrapper
                     return;
                 }
 
-                // Handlers are attached per load and detached in both handlers, so repeated Show
-                // calls do not stack duplicate callbacks.
+                // Handlers are attached once per load and detached in both handlers, so repeated
+                // Show calls do not stack duplicate callbacks.
+                m_banner.OnAdLoaded         -= OnAdLoaded;
+                m_banner.OnAdFailedToLoad   -= OnAdFailedToLoad;
                 m_banner.OnAdLoaded         += OnAdLoaded;
                 m_banner.OnAdFailedToLoad   += OnAdFailedToLoad;
 
@@ -176,6 +178,8 @@ namespace Cyvatix.AdMobWrapper
                     return;
                 }
 
+                m_interstitial.OnAdFailedToLoad -= OnAdFailedToLoad;
+                m_interstitial.OnAdLoaded       -= OnAdLoaded;
                 m_interstitial.OnAdFailedToLoad += OnAdFailedToLoad;
                 m_interstitial.OnAdLoaded       += OnAdLoaded;
 
@@ -199,6 +203,8 @@ namespace Cyvatix.AdMobWrapper
                 }
 
                 m_interstitial.Show();
+
+                Instance.InterstitialShowResult.SafeInvoke(Instance, new ActionResultEventArgs(true, m_settings.Alias, string.Empty));
             }
 
             #region Handlers

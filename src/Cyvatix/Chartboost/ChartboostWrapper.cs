@@ -187,11 +187,11 @@ namespace Cyvatix.Chartboost
 				}
 			}
 
-			// Poll once per second; after 5 unsuccessful checks, about five seconds, report a
-			// timeout. The wrapper stays registered, so its own cache event can still report
-			// later.
+			// Poll once per second until loaded or failed; after 5 unsuccessful checks, about five
+			// seconds, report a timeout. The wrapper stays registered, so its own cache event can
+			// still report later.
 			int l_index = 0;
-			while (!l_wrapper.IsLoaded)
+			while (!l_wrapper.IsLoaded && !l_wrapper.IsFailed)
 			{
 				if (l_index >= 5)
 				{
@@ -293,7 +293,7 @@ namespace Cyvatix.Chartboost
 			// Same polling as for interstitials, but with 30 checks, allowing about thirty
 			// seconds.
 			int l_index = 0;
-			while (!l_wrapper.IsLoaded)
+			while (!l_wrapper.IsLoaded && !l_wrapper.IsFailed)
 			{
 				if (l_index >= 30)
 				{
@@ -357,6 +357,11 @@ namespace Cyvatix.Chartboost
 
 			public bool IsLoaded { get; private set; }
 
+			/// <summary>
+			/// Set when the SDK reports the last requested load failed.
+			/// </summary>
+			public bool IsFailed { get; private set; }
+
 			public ChartboostAdsObject Settings { get; private set; }
 
 			#endregion
@@ -380,8 +385,11 @@ namespace Cyvatix.Chartboost
 					return;
 				}
 
-				// Handlers are attached before the cache call so a callback raised during that
-				// call is not lost.
+				// Handlers are attached once, before the cache call so a callback raised during
+				// that call is not lost.
+				IsFailed = false;
+				Chartboost.didCacheRewardedVideo -= OnCacheRewardedVideo;
+				Chartboost.didFailToLoadRewardedVideo -= OnFailToLoadRewardedVideo;
 				Chartboost.didCacheRewardedVideo += OnCacheRewardedVideo;
 				Chartboost.didFailToLoadRewardedVideo += OnFailToLoadRewardedVideo;
 				Chartboost.cacheRewardedVideo(m_location);
@@ -445,6 +453,7 @@ namespace Cyvatix.Chartboost
 				if (location == m_location)
 				{
 					IsLoaded = false;
+					IsFailed = true;
 
 					Chartboost.didCacheRewardedVideo -= OnCacheRewardedVideo;
 					Chartboost.didFailToLoadRewardedVideo -= OnFailToLoadRewardedVideo;
@@ -464,6 +473,8 @@ namespace Cyvatix.Chartboost
 			public ChartboostAdsObject Settings { get; private set; }
 
 			public bool IsLoaded { get; private set; }
+
+			public bool IsFailed { get; private set; }
 
 			#endregion
 
@@ -485,6 +496,9 @@ namespace Cyvatix.Chartboost
 					return;
 				}
 
+				IsFailed = false;
+				Chartboost.didCacheInterstitial -= OnCacheInterstitial;
+				Chartboost.didFailToLoadInterstitial -= OnFailToLoadInterstitial;
 				Chartboost.didCacheInterstitial += OnCacheInterstitial;
 				Chartboost.didFailToLoadInterstitial += OnFailToLoadInterstitial;
 				Chartboost.cacheInterstitial(m_location);
@@ -495,6 +509,7 @@ namespace Cyvatix.Chartboost
 				if (m_location == location)
 				{
 					IsLoaded = false;
+					IsFailed = true;
 
 					Chartboost.didCacheInterstitial -= OnCacheInterstitial;
 					Chartboost.didFailToLoadInterstitial -= OnFailToLoadInterstitial;

@@ -179,9 +179,15 @@ namespace Cyvatix.Playfab
                 CreateAccount = true
             };
 
-            // The routine ends once the call is issued; the queue does not wait for the response,
-            // so requests queued after a login may still see IsLogin false.
-            PlayFabClientAPI.LoginWithCustomID(request, LoginResponse, LoginErrorResponse, null);
+            // The queue waits for the response, so requests queued after a login see its result.
+            bool l_answered = false;
+            PlayFabClientAPI.LoginWithCustomID(request,
+                result => { l_answered = true; LoginResponse(result); },
+                error => { l_answered = true; LoginErrorResponse(error); }, null);
+            while (!l_answered)
+            {
+                yield return null;
+            }
         }
 
         void LoginResponse(LoginResult result)

@@ -116,6 +116,8 @@ namespace Cyvatix.WebServices
                 Disconnect();
             }
             Settings = null;
+            // Wrappers hold their zone settings, so new settings get new wrappers.
+            VideoWrappers.Clear();
             if (onResult != null)
             {
                 onResult(true);
@@ -376,11 +378,11 @@ namespace Cyvatix.WebServices
         void OnVideoFinishedWithInfo(AdColonyAd adShown) { }
 
         /// <summary>
-        /// Raises a successful show result whatever the success flag and amount are.
+        /// Raises the show result with the reward's success flag, whatever the amount is.
         /// </summary>
         void OnV4VCResult(bool success, string name, int amount)
         {
-            Extensions.SafeInvoke(VideoShowResult, Instance, new ResultEventArgs(true, string.Empty));
+            Extensions.SafeInvoke(VideoShowResult, Instance, new ResultEventArgs(success, string.Empty));
         }
 
         void OnAdAvailabilityChange(bool available, string zoneID) { }

@@ -94,11 +94,11 @@ namespace Cyvatix.WebServices
         /// <param name="onResult">Результат.</param>
         private IEnumerator ReleaseRoutine(Action<bool> onResult = null)
         {
-            // Unlike the other routines this one never invokes onResult, so callers of Release get
-            // no callback.
             if (!IsInitialized)
             {
                 Debug.LogWarningFormat("Инициализация не была выполнена.");
+                if (onResult != null)
+                    onResult(false);
                 yield break;
             }
 
@@ -108,6 +108,9 @@ namespace Cyvatix.WebServices
                 Disconnect();
 
             Settings = null;
+
+            if (onResult != null)
+                onResult(true);
 
             yield return null;
         }
@@ -292,8 +295,8 @@ namespace Cyvatix.WebServices
                 yield break;
             }
 
-            // Only sign-up sets UserName; a successful LogInAsync leaves it unchanged, and sign-up
-            // does not set IsAuthenticated.
+            // Sign-up and a successful LogInAsync set UserName; sign-up does not set
+            // IsAuthenticated.
             UserName = parseUser.Username;
             if (onResult != null)
                 onResult(true);
@@ -353,6 +356,7 @@ namespace Cyvatix.WebServices
             }
 
             IsAuthenticated = true;
+            UserName = userName;
             if (onResult != null)
                 onResult(true);
         }

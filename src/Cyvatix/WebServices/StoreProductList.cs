@@ -189,9 +189,9 @@ namespace Cyvatix.WebServices
             {
                 get
                 {
-                    // A product with no in-app key counts as loaded, since there is nothing to
-                    // fetch for it.
-                    if (m_inAppKey == null)
+                    // A product with no in-app key (null, or empty as the asset stores it) counts
+                    // as loaded, since there is nothing to fetch for it.
+                    if (string.IsNullOrEmpty(m_inAppKey))
                     {
                         return true;
                     }
@@ -199,9 +199,9 @@ namespace Cyvatix.WebServices
                 }
                 set
                 {
-                    // Writes are ignored while the in-app key is null, so the stored flag stays as
+                    // Writes are ignored while there is no in-app key, so the stored flag stays as
                     // it was until a key is set.
-                    if (m_inAppKey == null)
+                    if (string.IsNullOrEmpty(m_inAppKey))
                     {
                         return;
                     }
