@@ -282,12 +282,11 @@ namespace Game.Skins
 
         /// <summary>
         /// Sets the matching flag on the profile. It does not equip the skin and does not write
-        /// CurrentCharacterSkinIndex. An unlocked skin returns at once; reading the flag first also
-        /// fetches the profile field that the setter writes.
+        /// CurrentCharacterSkinIndex. Calling it again for an unlocked skin only sets the flag to
+        /// true again.
         /// </summary>
         public void UnlockSkin(CharacterSkinId id)
         {
-            if (IsSkinUnlocked(id)) return;
             Debug.Log(string.Format("UnlockSkin() - {0}", id.ToString()));
 
             var profile = ProfileAssistant.Instance;

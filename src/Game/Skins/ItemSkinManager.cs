@@ -132,9 +132,6 @@ namespace Game.Skins
         /// </summary>
         public void UnlockSkin(ItemSkinId id)
         {
-            // An unlocked skin returns at once; reading the flag first also fetches the profile
-            // field that the setter writes.
-            if (IsSkinUnlocked(id)) return;
             Debug.Log(string.Format("UnlockSkin() - {0}", id.ToString()));
 
             ProfileAssistant profileAssistant = ProfileAssistant.Instance;
@@ -142,7 +139,8 @@ namespace Game.Skins
             switch (id)
             {
                 case ItemSkinId.DEFAULT: break;
-                // Not reached: IsSkinUnlocked reports DUMBBELL1 unlocked without reading this flag.
+                // This flag is written here, but IsSkinUnlocked returns true for DUMBBELL1 without
+                // reading it.
                 case ItemSkinId.DUMBBELL1: profileAssistant.Dumbbell1ItemSkinUnlocked = true; break;
                 case ItemSkinId.DUMBBELL2: profileAssistant.Dumbbell2ItemSkinUnlocked = true; break;
                 case ItemSkinId.DUMBBELL3: profileAssistant.Dumbbell3ItemSkinUnlocked = true; break;
