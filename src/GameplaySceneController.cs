@@ -721,7 +721,7 @@ public class GameplaySceneController:MonoBehaviour
 	}
 	#endregion
 
-	#region PlayfablCloud
+	#region PlayfabCloud
 	private void PlayfabLogin()
 	{
 		Debug.Log("PlayFab_login");
@@ -834,13 +834,13 @@ public class GameplaySceneController:MonoBehaviour
 		if(PlayFabClientAPI.IsClientLoggedIn())
 		{
 			//Обновить статистику
-			Dictionary<string, int> value2 = new Dictionary<string, int> ();
-			value2 [name] = value;
+			Dictionary<string, int> statistics = new Dictionary<string, int> ();
+			statistics [name] = value;
 			
-			UpdateUserStatisticsRequest request2 = new UpdateUserStatisticsRequest {
-				UserStatistics = value2
+			UpdateUserStatisticsRequest statisticsRequest = new UpdateUserStatisticsRequest {
+				UserStatistics = statistics
 			};
-			PlayFabClientAPI.UpdateUserStatistics(request2, result => {
+			PlayFabClientAPI.UpdateUserStatistics(statisticsRequest, result => {
 				Debug.Log("User Statistics UPDATED ");
 			}, error => Debug.LogError("ERROR UpdateUserStatistics: " + error.ErrorMessage));
 			
@@ -883,8 +883,8 @@ public class GameplaySceneController:MonoBehaviour
 		UpdateLeaderboard ("points", UserPointsValue);
 		LoadLeaderboard();
 
-		StartCoroutine(WebServiceHelpers.SynchronizeUserPointsWithGameServiveRoutine());
-		StartCoroutine(WebServiceHelpers.SynchronizeAchievenmentsRoutine());
+		StartCoroutine(WebServiceHelpers.SynchronizeUserPointsWithGameServiceRoutine());
+		StartCoroutine(WebServiceHelpers.SynchronizeAchievementsRoutine());
 		if(AdValue){
 			AdMobWrapper.Instance.ShowBanner("Default");
 		}

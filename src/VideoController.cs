@@ -22,8 +22,8 @@ public class VideoController
     public VideoController()
     {
         // Handlers are attached before Connect so a result raised during Connect is not missed.
-        UnityAdsWrapper.Instance.VideoShowResult += OnVideoShowResult;
-        UnityAdsWrapper.Instance.ConnectResult += OnConnectResult;
+        UnityAdsWrapper.Instance.VideoShowResult += UnityAdsVideoShowResult;
+        UnityAdsWrapper.Instance.ConnectResult += UnityAdsConnectResult;
         UnityAdsWrapper.Instance.Connect();
 
         AdColonyWrapper.Instance.VideoShowResult += AdColonyVideoShowResult;
@@ -41,8 +41,8 @@ public class VideoController
     /// </summary>
     ~VideoController()
     {
-        UnityAdsWrapper.Instance.VideoShowResult -= OnVideoShowResult;
-        UnityAdsWrapper.Instance.ConnectResult -= OnConnectResult;
+        UnityAdsWrapper.Instance.VideoShowResult -= UnityAdsVideoShowResult;
+        UnityAdsWrapper.Instance.ConnectResult -= UnityAdsConnectResult;
 
         AdColonyWrapper.Instance.VideoShowResult -= AdColonyVideoShowResult;
         AdColonyWrapper.Instance.ConnectResult -= AdColonyConnectResult;
@@ -114,7 +114,7 @@ public class VideoController
     }
 
     #region Unity
-    private void OnConnectResult(object sender, ResultEventArgs e)
+    private void UnityAdsConnectResult(object sender, ResultEventArgs e)
     {
         if (e.Success)
         {
@@ -125,7 +125,7 @@ public class VideoController
         }
     }
 
-    private void OnVideoShowResult(object sender, ResultEventArgs e)
+    private void UnityAdsVideoShowResult(object sender, ResultEventArgs e)
     {
         if (e.Success)
         {

@@ -54,7 +54,7 @@ public class WebServiceHelpers : MonoBehaviour
     /// Reports the current tap count every 60 seconds while logged in; when logged out it waits the
     /// same interval before checking again.
     /// </summary>
-    public static IEnumerator SynchronizeUserPointsWithGameServiveRoutine()
+    public static IEnumerator SynchronizeUserPointsWithGameServiceRoutine()
     {
         GameServiceAssistant gameServiceAssistant = GameServiceAssistant.Instance;
 
@@ -76,7 +76,7 @@ public class WebServiceHelpers : MonoBehaviour
     /// Every achievement at or below the current total is unlocked again on every pass, so the
     /// unlock calls are expected to tolerate repeats.
     /// </summary>
-    public static IEnumerator SynchronizeAchievenmentsRoutine()
+    public static IEnumerator SynchronizeAchievementsRoutine()
     {
         GameServiceAssistant gameServiceAssistant = GameServiceAssistant.Instance;
         while (true)

@@ -35,10 +35,10 @@ namespace Game
             assistant.LogIn();
 
             // インタースティシャル読み込み開始.
-            var uad = new InterstitialController();
-            uad.LoadCrossPromo();
+            var interstitialController = new InterstitialController();
+            interstitialController.LoadCrossPromo();
             // Ad loading starts alongside sign-in without waiting for its result.
-            uad.LoadInterstitial(null);
+            interstitialController.LoadInterstitial(null);
         }
 
         public string NextSceneName
