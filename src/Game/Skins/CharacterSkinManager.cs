@@ -1010,8 +1010,7 @@ namespace Game.Skins
         /// </summary>
         private void OnResourceLoadedEventHandler(Resource resource)
         {
-            var group = resource.Group;
-            var groupName = group.Name;
+            var groupName = resource.Group.Name;
 
             // These names must match the group paths passed in ChangeSkin exactly. A new skin
             // group needs an entry here too, or its asynchronous loads will be dropped.

@@ -358,10 +358,10 @@ namespace Game.Skins
                 Destroy(child.gameObject);
             }
 
-            GameObject gameObject = Instantiate(resource.Asset) as GameObject;
+            GameObject model = Instantiate(resource.Asset) as GameObject;
             // Passing false keeps the prefab's local transform relative to the item, instead of
             // preserving its world position.
-            gameObject.transform.SetParent(item, false);
+            model.transform.SetParent(item, false);
 
             resource.Unload();
 

@@ -152,232 +152,230 @@ namespace Game.UI
 
                 // Character skins are checked after all item skins; a player who owns every item
                 // skin still sees the pulse if any affordable character skin is locked.
-                Skins.CharacterSkinManager characterSkiManager = Skins.CharacterSkinManager.Instance;
-                if (userPointsValue >= 6000 && !characterSkiManager.IsSkinUnlocked(Skins.CharacterSkinId.JACK))
+                Skins.CharacterSkinManager characterSkinManager = Skins.CharacterSkinManager.Instance;
+                if (userPointsValue >= 6000 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.JACK))
                 {
                     return true;
                 }
-                if (userPointsValue >= 10000 && !characterSkiManager.IsSkinUnlocked(Skins.CharacterSkinId.GHOST))
+                if (userPointsValue >= 10000 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.GHOST))
                 {
                     return true;
                 }
-                if (userPointsValue >= 30000 && !characterSkiManager.IsSkinUnlocked(Skins.CharacterSkinId.DRACULA))
+                if (userPointsValue >= 30000 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.DRACULA))
                 {
                     return true;
                 }
-                if (userPointsValue >= 75000 && !characterSkiManager.IsSkinUnlocked(Skins.CharacterSkinId.WITCH))
+                if (userPointsValue >= 75000 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.WITCH))
                 {
                     return true;
                 }
-                if (userPointsValue >= 99000 && !characterSkiManager.IsSkinUnlocked(Skins.CharacterSkinId.KITTY))
+                if (userPointsValue >= 99000 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.KITTY))
                 {
                     return true;
                 }
-                if (userPointsValue >= 100000 && !characterSkiManager.IsSkinUnlocked(Skins.CharacterSkinId.ZOMBIE))
+                if (userPointsValue >= 100000 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.ZOMBIE))
                 {
                     return true;
                 }
-                if (userPointsValue >= 160000 && !characterSkiManager.IsSkinUnlocked(Skins.CharacterSkinId.DEVIL))
+                if (userPointsValue >= 160000 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.DEVIL))
                 {
                     return true;
                 }
-                if (userPointsValue >= 210000 && !characterSkiManager.IsSkinUnlocked(Skins.CharacterSkinId.POOR))
+                if (userPointsValue >= 210000 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.POOR))
                 {
                     return true;
                 }
-                if (userPointsValue >= 290000 && !characterSkiManager.IsSkinUnlocked(Skins.CharacterSkinId.MEXICO))
+                if (userPointsValue >= 290000 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.MEXICO))
                 {
                     return true;
                 }
-                if (userPointsValue >= 375000 && !characterSkiManager.IsSkinUnlocked(Skins.CharacterSkinId.FRANKENSTEIN))
+                if (userPointsValue >= 375000 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.FRANKENSTEIN))
                 {
                     return true;
                 }
-                if (userPointsValue >= 420000 && !characterSkiManager.IsSkinUnlocked(Skins.CharacterSkinId.SCREAM))
+                if (userPointsValue >= 420000 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.SCREAM))
                 {
                     return true;
                 }
-                if (userPointsValue >= 500000 && !characterSkiManager.IsSkinUnlocked(Skins.CharacterSkinId.CLOWN))
+                if (userPointsValue >= 500000 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.CLOWN))
                 {
                     return true;
                 }
-                if (userPointsValue >= 575000 && !characterSkiManager.IsSkinUnlocked(Skins.CharacterSkinId.BEETLEJUICE))
+                if (userPointsValue >= 575000 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.BEETLEJUICE))
                 {
                     return true;
                 }
-                if (userPointsValue >= 680000 && !characterSkiManager.IsSkinUnlocked(Skins.CharacterSkinId.SCARECROW))
+                if (userPointsValue >= 680000 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.SCARECROW))
                 {
                     return true;
                 }
                 // This threshold is lower than the entries around it, so FREDDY becomes affordable
                 // at 131,313 taps, well before SCARECROW at 680,000.
-                if (userPointsValue >= 131313 && !characterSkiManager.IsSkinUnlocked(Skins.CharacterSkinId.FREDDY))
+                if (userPointsValue >= 131313 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.FREDDY))
                 {
                     return true;
                 }
-                if (userPointsValue >= 777777 && !characterSkiManager.IsSkinUnlocked(Skins.CharacterSkinId.SKELETON))
+                if (userPointsValue >= 777777 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.SKELETON))
                 {
                     return true;
                 }
-                if (userPointsValue >= 850000 && !characterSkiManager.IsSkinUnlocked(Skins.CharacterSkinId.JASON))
+                if (userPointsValue >= 850000 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.JASON))
                 {
                     return true;
                 }
-                if (userPointsValue >= 915000 && !characterSkiManager.IsSkinUnlocked(Skins.CharacterSkinId.EXECUTIONER))
+                if (userPointsValue >= 915000 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.EXECUTIONER))
                 {
                     return true;
                 }
-                if (userPointsValue >= 999999 && !characterSkiManager.IsSkinUnlocked(Skins.CharacterSkinId.JAPAN_GIRL))
+                if (userPointsValue >= 999999 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.JAPAN_GIRL))
                 {
                     return true;
                 }
-                if (userPointsValue >= 1000000 && !characterSkiManager.IsSkinUnlocked(Skins.CharacterSkinId.LECTOR))
+                if (userPointsValue >= 1000000 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.LECTOR))
                 {
                     return true;
                 }
 
-                // Same manager instance as above under another local name; this block covers the
-                // second set of character skins.
-                Skins.CharacterSkinManager ch = Skins.CharacterSkinManager.Instance;
-                if (userPointsValue >= 300 && !ch.IsSkinUnlocked(Skins.CharacterSkinId.FATHER_FROST))
+                // This block covers the second set of character skins.
+                if (userPointsValue >= 300 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.FATHER_FROST))
                 {
                     return true;
                 }
-                if (userPointsValue >= 1000 && !ch.IsSkinUnlocked(Skins.CharacterSkinId.SNOW_MAIDEN))
+                if (userPointsValue >= 1000 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.SNOW_MAIDEN))
                 {
                     return true;
                 }
-                if (userPointsValue >= 2000 && !ch.IsSkinUnlocked(Skins.CharacterSkinId.CHINESE))
+                if (userPointsValue >= 2000 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.CHINESE))
                 {
                     return true;
                 }
-                if (userPointsValue >= 3000 && !ch.IsSkinUnlocked(Skins.CharacterSkinId.UNICORN))
+                if (userPointsValue >= 3000 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.UNICORN))
                 {
                     return true;
                 }
-                if (userPointsValue >= 5500 && !ch.IsSkinUnlocked(Skins.CharacterSkinId.MUSKETEER))
+                if (userPointsValue >= 5500 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.MUSKETEER))
                 {
                     return true;
                 }
-                if (userPointsValue >= 8000 && !ch.IsSkinUnlocked(Skins.CharacterSkinId.CHRISTMAS_TREE))
+                if (userPointsValue >= 8000 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.CHRISTMAS_TREE))
                 {
                     return true;
                 }
-                if (userPointsValue >= 15000 && !ch.IsSkinUnlocked(Skins.CharacterSkinId.BEAR))
+                if (userPointsValue >= 15000 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.BEAR))
                 {
                     return true;
                 }
-                if (userPointsValue >= 45000 && !ch.IsSkinUnlocked(Skins.CharacterSkinId.SNOW_WHITE))
+                if (userPointsValue >= 45000 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.SNOW_WHITE))
                 {
                     return true;
                 }
-                if (userPointsValue >= 80000 && !ch.IsSkinUnlocked(Skins.CharacterSkinId.KUNG_FU_PANDA))
+                if (userPointsValue >= 80000 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.KUNG_FU_PANDA))
                 {
                     return true;
                 }
-                if (userPointsValue >= 120000 && !ch.IsSkinUnlocked(Skins.CharacterSkinId.SANTA_CLAUS))
+                if (userPointsValue >= 120000 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.SANTA_CLAUS))
                 {
                     return true;
                 }
-                if (userPointsValue >= 175000 && !ch.IsSkinUnlocked(Skins.CharacterSkinId.CHRISTMAS_ANGEL))
+                if (userPointsValue >= 175000 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.CHRISTMAS_ANGEL))
                 {
                     return true;
                 }
                 // MONKEY's 2,016 threshold is out of order with its neighbours; it is met right
                 // after CHINESE at 2,000.
-                if (userPointsValue >= 2016 && !ch.IsSkinUnlocked(Skins.CharacterSkinId.MONKEY))
+                if (userPointsValue >= 2016 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.MONKEY))
                 {
                     return true;
                 }
-                if (userPointsValue >= 200000 && !ch.IsSkinUnlocked(Skins.CharacterSkinId.CHRISTMAS_ELF))
+                if (userPointsValue >= 200000 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.CHRISTMAS_ELF))
                 {
                     return true;
                 }
-                if (userPointsValue >= 240000 && !ch.IsSkinUnlocked(Skins.CharacterSkinId.BABA_YAGA))
+                if (userPointsValue >= 240000 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.BABA_YAGA))
                 {
                     return true;
                 }
-                if (userPointsValue >= 275000 && !ch.IsSkinUnlocked(Skins.CharacterSkinId.SNOWMAN))
+                if (userPointsValue >= 275000 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.SNOWMAN))
                 {
                     return true;
                 }
-                if (userPointsValue >= 315000 && !ch.IsSkinUnlocked(Skins.CharacterSkinId.SPIDERMAN))
+                if (userPointsValue >= 315000 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.SPIDERMAN))
                 {
                     return true;
                 }
-                if (userPointsValue >= 350000 && !ch.IsSkinUnlocked(Skins.CharacterSkinId.MINION))
+                if (userPointsValue >= 350000 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.MINION))
                 {
                     return true;
                 }
-                if (userPointsValue >= 400000 && !ch.IsSkinUnlocked(Skins.CharacterSkinId.NINJA_TURTLE))
+                if (userPointsValue >= 400000 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.NINJA_TURTLE))
                 {
                     return true;
                 }
-                if (userPointsValue >= 450000 && !ch.IsSkinUnlocked(Skins.CharacterSkinId.FAIRY_WINX))
+                if (userPointsValue >= 450000 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.FAIRY_WINX))
                 {
                     return true;
                 }
-                if (userPointsValue >= 550000 && !ch.IsSkinUnlocked(Skins.CharacterSkinId.FINN_THE_HUMAN))
+                if (userPointsValue >= 550000 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.FINN_THE_HUMAN))
                 {
                     return true;
                 }
-                if (userPointsValue >= 560000 && !ch.IsSkinUnlocked(Skins.CharacterSkinId.FOX))
+                if (userPointsValue >= 560000 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.FOX))
                 {
                     return true;
                 }
-                if (userPointsValue >= 570000 && !ch.IsSkinUnlocked(Skins.CharacterSkinId.SNOWFLAKE))
+                if (userPointsValue >= 570000 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.SNOWFLAKE))
                 {
                     return true;
                 }
-                if (userPointsValue >= 580000 && !ch.IsSkinUnlocked(Skins.CharacterSkinId.COWBOY))
+                if (userPointsValue >= 580000 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.COWBOY))
                 {
                     return true;
                 }
-                if (userPointsValue >= 590000 && !ch.IsSkinUnlocked(Skins.CharacterSkinId.SQUIRREL))
+                if (userPointsValue >= 590000 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.SQUIRREL))
                 {
                     return true;
                 }
-                if (userPointsValue >= 600000 && !ch.IsSkinUnlocked(Skins.CharacterSkinId.TELETUBBY_PO))
+                if (userPointsValue >= 600000 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.TELETUBBY_PO))
                 {
                     return true;
                 }
-                if (userPointsValue >= 620000 && !ch.IsSkinUnlocked(Skins.CharacterSkinId.ROBIN_HOOD))
+                if (userPointsValue >= 620000 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.ROBIN_HOOD))
                 {
                     return true;
                 }
-                if (userPointsValue >= 650000 && !ch.IsSkinUnlocked(Skins.CharacterSkinId.SAILOR_MOON))
+                if (userPointsValue >= 650000 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.SAILOR_MOON))
                 {
                     return true;
                 }
-                if (userPointsValue >= 675000 && !ch.IsSkinUnlocked(Skins.CharacterSkinId.JACK_SPARROW))
+                if (userPointsValue >= 675000 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.JACK_SPARROW))
                 {
                     return true;
                 }
-                if (userPointsValue >= 700000 && !ch.IsSkinUnlocked(Skins.CharacterSkinId.RABBIT))
+                if (userPointsValue >= 700000 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.RABBIT))
                 {
                     return true;
                 }
-                if (userPointsValue >= 750000 && !ch.IsSkinUnlocked(Skins.CharacterSkinId.SOUTH_PARK))
+                if (userPointsValue >= 750000 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.SOUTH_PARK))
                 {
                     return true;
                 }
-                if (userPointsValue >= 820000 && !ch.IsSkinUnlocked(Skins.CharacterSkinId.DEER))
+                if (userPointsValue >= 820000 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.DEER))
                 {
                     return true;
                 }
-                if (userPointsValue >= 900000 && !ch.IsSkinUnlocked(Skins.CharacterSkinId.NARUTO))
+                if (userPointsValue >= 900000 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.NARUTO))
                 {
                     return true;
                 }
-                if (userPointsValue >= 950000 && !ch.IsSkinUnlocked(Skins.CharacterSkinId.STORM_TROOPER))
+                if (userPointsValue >= 950000 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.STORM_TROOPER))
                 {
                     return true;
                 }
-                if (userPointsValue >= 1100000 && !ch.IsSkinUnlocked(Skins.CharacterSkinId.TRANSFORMER))
+                if (userPointsValue >= 1100000 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.TRANSFORMER))
                 {
                     return true;
                 }
-                if (userPointsValue >= 1200000 && !ch.IsSkinUnlocked(Skins.CharacterSkinId.GNOME))
+                if (userPointsValue >= 1200000 && !characterSkinManager.IsSkinUnlocked(Skins.CharacterSkinId.GNOME))
                 {
                     return true;
                 }

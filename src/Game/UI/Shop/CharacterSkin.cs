@@ -71,15 +71,15 @@ namespace Game.UI.Shop
                 m_unlockButton.gameObject.SetActive(true);
                 m_selectToggle.gameObject.SetActive(false);
 
-                Text tableUnlockButtonText = m_tableImage.GetComponentInChildren<Text>();
-                if (tableUnlockButtonText != null)
+                Text needPointsText = m_tableImage.GetComponentInChildren<Text>();
+                if (needPointsText != null)
                 {
                     // The "#,#" format prints nothing for zero, so zero is written out explicitly;
                     // for example, 12000 prints as "12,000".
                     if (m_needPointsToUnlock == 0)
-                        tableUnlockButtonText.text = string.Format("0\nтапов");
+                        needPointsText.text = "0\nтапов";
                     else
-                        tableUnlockButtonText.text = string.Format(CultureInfo.InvariantCulture, "{0:#,#}\nтапов", m_needPointsToUnlock);
+                        needPointsText.text = string.Format(CultureInfo.InvariantCulture, "{0:#,#}\nтапов", m_needPointsToUnlock);
                 }
 
                 Text unlockButtonText = m_unlockButton.GetComponentInChildren<Text>();
