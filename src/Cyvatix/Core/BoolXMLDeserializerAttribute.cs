@@ -33,7 +33,7 @@ namespace Cyvatix.Core
             }
             catch (Exception e) when (e is FormatException || e is XmlException)
             {
-                Debug.LogError(string.Format("Некорректный тип входных данных."));
+                Debug.LogError("Некорректный тип входных данных.");
                 result = false;
                 return false;
             }

@@ -20,8 +20,7 @@ namespace Cyvatix.Core
             var data = BitConverter.GetBytes(value);
             // Example with Key 250: 'A' (65) becomes 65 ^ 250 = 187, and 187 ^ 250 gives 65 again.
             data[0] ^= Key;
-            var result = BitConverter.ToChar(data, 0);
-            return result;
+            return BitConverter.ToChar(data, 0);
         }
 
         /// <summary> Кодирует и декодирует переменную типа string. </summary>
@@ -45,8 +44,7 @@ namespace Cyvatix.Core
             var data = BitConverter.GetBytes(value);
             for (var i = 0; i < data.Length; i++)
                 data[i] ^= Key;
-            var result = BitConverter.ToDouble(data, 0);
-            return result;
+            return BitConverter.ToDouble(data, 0);
         }
 
         /// <summary> Кодирует и декодирует переменную типа float. </summary>
@@ -58,8 +56,7 @@ namespace Cyvatix.Core
             var data = BitConverter.GetBytes(value);
             for (var i = 0; i < data.Length; i++)
                 data[i] ^= Key;
-            var result = BitConverter.ToSingle(data, 0);
-            return result;
+            return BitConverter.ToSingle(data, 0);
         }
 
         /// <summary> Кодирует и декодирует переменную типа int. </summary>
@@ -71,8 +68,7 @@ namespace Cyvatix.Core
             var data = BitConverter.GetBytes(value);
             for (var i = 0; i < data.Length; i++)
                 data[i] ^= Key;
-            var result = BitConverter.ToInt32(data, 0);
-            return result;
+            return BitConverter.ToInt32(data, 0);
         }
 
         /// <summary> Кодирует и декодирует переменную типа long. </summary>
@@ -83,8 +79,7 @@ namespace Cyvatix.Core
             var data = BitConverter.GetBytes(value);
             for (var i = 0; i < data.Length; i++)
                 data[i] ^= Key;
-            var result = BitConverter.ToInt64(data, 0);
-            return result;
+            return BitConverter.ToInt64(data, 0);
         }
 
         /// <summary> Кодирует и декодирует переменную типа short. </summary>
@@ -95,8 +90,7 @@ namespace Cyvatix.Core
             var data = BitConverter.GetBytes(value);
             for (var i = 0; i < data.Length; i++)
                 data[i] ^= Key;
-            var result = BitConverter.ToInt16(data, 0);
-            return result;
+            return BitConverter.ToInt16(data, 0);
         }
 
         /// <summary> Кодирует и декодирует переменную типа uint. </summary>
@@ -107,8 +101,7 @@ namespace Cyvatix.Core
             var data = BitConverter.GetBytes(value);
             for (var i = 0; i < data.Length; i++)
                 data[i] ^= Key;
-            var result = BitConverter.ToUInt32(data, 0);
-            return result;
+            return BitConverter.ToUInt32(data, 0);
         }
 
         /// <summary> Кодирует и декодирует переменную типа ulong. </summary>
@@ -119,8 +112,7 @@ namespace Cyvatix.Core
             var data = BitConverter.GetBytes(value);
             for (var i = 0; i < data.Length; i++)
                 data[i] ^= Key;
-            var result = BitConverter.ToUInt64(data, 0);
-            return result;
+            return BitConverter.ToUInt64(data, 0);
         }
 
         /// <summary> Кодирует и декодирует переменную типа ushort. </summary>
@@ -131,8 +123,7 @@ namespace Cyvatix.Core
             var data = BitConverter.GetBytes(value);
             for (var i = 0; i < data.Length; i++)
                 data[i] ^= Key;
-            var result = BitConverter.ToUInt16(data, 0);
-            return result;
+            return BitConverter.ToUInt16(data, 0);
         }
     }
 }

@@ -48,11 +48,11 @@ namespace Cyvatix.Core
                             if (valueType != null && Deserializer.TypeDeserializerDictionary.ContainsKey(valueType))
                             {
                                 object obj;
-                                var temp = Deserializer.TypeDeserializerDictionary[valueType].Deserialize(reader, out obj);
+                                var success = Deserializer.TypeDeserializerDictionary[valueType].Deserialize(reader, out obj);
                                 // The pair is returned even when the inner deserializer fails,
                                 // together with that deserializer's false result.
                                 result = new KeyValuePair<string, object>(key, obj);
-                                return temp;
+                                return success;
                             }
                         }
                     }
@@ -64,7 +64,7 @@ namespace Cyvatix.Core
             }
             catch (FormatException)
             {
-                Debug.LogError(string.Format("Некорректный тип входных данных"));
+                Debug.LogError("Некорректный тип входных данных");
                 result = default(KeyValuePair<string, object>);
                 return false;
             }

@@ -20,9 +20,7 @@ namespace Cyvatix.Core
             // the first read of Value throws.
             ValueFactory = () =>
             {
-                var type = typeof(T);
-                var temp = Activator.CreateInstance(type);
-                return (T)temp;
+                return (T)Activator.CreateInstance(typeof(T));
             };
         }
 

@@ -18,8 +18,7 @@ namespace Cyvatix.Core
             {
                 // Each char code is shifted by key. Decoding uses the negative key. The cast keeps
                 // only the low 16 bits, so the shift wraps, for example 65535 + 1 becomes 0.
-                var temp = chars[i] + key;
-                chars[i] = (char)temp;
+                chars[i] = (char)(chars[i] + key);
             }
             return new string(chars, 0, chars.Length);
         }
@@ -36,9 +35,7 @@ namespace Cyvatix.Core
             // For example "ABC" (65,66,67) becomes 65,131,133. Index 0 is unchanged.
             for (var i = chars.Length - 1; i > 0; i--)
             {
-                var temp2 = chars[i - 1];
-                var temp = chars[i] + temp2;
-                chars[i] = (char)temp;
+                chars[i] = (char)(chars[i] + chars[i - 1]);
             }
             return new string(chars, 0, chars.Length);
         }
@@ -56,9 +53,7 @@ namespace Cyvatix.Core
             // 65,66,67.
             for (var i = 1; i < chars.Length; i++)
             {
-                var temp2 = chars[i - 1];
-                var temp = chars[i] - temp2;
-                chars[i] = (char)temp;
+                chars[i] = (char)(chars[i] - chars[i - 1]);
             }
             return new string(chars, 0, chars.Length);
         }

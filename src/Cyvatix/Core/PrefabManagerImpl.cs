@@ -68,8 +68,7 @@ namespace Cyvatix.Core
                 return null;
             }
 
-            var result = Instantiate(data);
-            return result;
+            return Instantiate(data);
         }
 
         /// <summary> Создать объект по имени префаба с возвращением компонента на определенной сущности. </summary>

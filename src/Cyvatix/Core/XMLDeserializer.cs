@@ -46,9 +46,7 @@ namespace Cyvatix.Core
 
                     if (m_typeDeserializerDictionary.ContainsKey(type))
                     {
-                        bool deserializeResult = m_typeDeserializerDictionary[type].Deserialize(m_reader, out result);
-                        
-                        return deserializeResult;
+                        return m_typeDeserializerDictionary[type].Deserialize(m_reader, out result);
                     }
                 }
             }

@@ -4,7 +4,7 @@ namespace Cyvatix.Core
 {
     [IntXMLDeserializer, FloatXMLDeserializer, BoolXMLDeserializer,
      Vector3XMLDeserializer, KeyValueXMLDeserializer, Vector2XMLDeserializer,
-     RectXMLDeserializer, StringXMLDeserializer, BundleXMLDesializer, Vector4XMLDeserializer,
+     RectXMLDeserializer, StringXMLDeserializer, BundleXMLDeserializer, Vector4XMLDeserializer,
      StringListXMLDeserializer]
     public class XMLDeserializerBasicTypes : XMLDeserializer
     {

@@ -54,11 +54,11 @@ namespace Cyvatix.Settings
                 // The format is that of Vector2.ToString: one character is removed from each end
                 // and the rest is split on commas. For example, "(1.0, 2.0)" gives "1.0" and "
                 // 2.0".
-                var retval = constantInfo.Value.
+                var parts = constantInfo.Value.
                     Remove(constantInfo.Value.Length - 1).Remove(0, 1).Split(',');
 
-                float x = Convert.ToSingle(retval[0]);
-                float y = Convert.ToSingle(retval[1]);
+                float x = Convert.ToSingle(parts[0]);
+                float y = Convert.ToSingle(parts[1]);
                 return new Vector2(x, y);
             }
             return Vector2.zero;
@@ -67,12 +67,12 @@ namespace Cyvatix.Settings
         {
             if (CheckCorrectConstant(constantInfo, ConstantsTypes.TypeVector3))
             {
-                var retval = constantInfo.Value.
+                var parts = constantInfo.Value.
                     Remove(constantInfo.Value.Length - 1).Remove(0, 1).Split(',');
 
-                float x = Convert.ToSingle(retval[0]);
-                float y = Convert.ToSingle(retval[1]);
-                float z = Convert.ToSingle(retval[2]);
+                float x = Convert.ToSingle(parts[0]);
+                float y = Convert.ToSingle(parts[1]);
+                float z = Convert.ToSingle(parts[2]);
                 return new Vector3(x, y, z);
             }
             return Vector3.zero;
@@ -81,15 +81,15 @@ namespace Cyvatix.Settings
         {
             if (CheckCorrectConstant(constantInfo, ConstantsTypes.TypeRect))
             {
-                var retval = constantInfo.Value.
+                var parts = constantInfo.Value.
                     Remove(constantInfo.Value.Length - 1).Remove(0, 1).Split(',');
 
                 // Each part drops a fixed prefix before parsing: "x:", " y:", " width:", "
                 // height:". This matches "(x:1.00, y:2.00, width:3.00, height:4.00)".
-                float x = Convert.ToSingle(retval[0].Remove(0, 2));
-                float y = Convert.ToSingle(retval[1].Remove(0, 3));
-                float width = Convert.ToSingle(retval[2].Remove(0, 7));
-                float height = Convert.ToSingle(retval[3].Remove(0, 8));
+                float x = Convert.ToSingle(parts[0].Remove(0, 2));
+                float y = Convert.ToSingle(parts[1].Remove(0, 3));
+                float width = Convert.ToSingle(parts[2].Remove(0, 7));
+                float height = Convert.ToSingle(parts[3].Remove(0, 8));
                 return new Rect(x, y, width, height);
             }
             return new Rect();
@@ -100,13 +100,13 @@ namespace Cyvatix.Settings
             {
                 // Five leading characters, "RGBA(", and the trailing ")" are removed before the
                 // split into four parts.
-                var retval = constantInfo.Value.//RGBA
+                var parts = constantInfo.Value.//RGBA
                     Remove(constantInfo.Value.Length - 1).Remove(0, 5).Split(',');
 
-                float r = Convert.ToSingle(retval[0]);
-                float g = Convert.ToSingle(retval[1]);
-                float b = Convert.ToSingle(retval[2]);
-                float a = Convert.ToSingle(retval[3]);
+                float r = Convert.ToSingle(parts[0]);
+                float g = Convert.ToSingle(parts[1]);
+                float b = Convert.ToSingle(parts[2]);
+                float a = Convert.ToSingle(parts[3]);
                 return new Color(r, g, b, a);
             }
             return Color.black;
@@ -115,15 +115,15 @@ namespace Cyvatix.Settings
         {
             if (CheckCorrectConstant(constantInfo, ConstantsTypes.TypeColor32))
             {
-                var retval = constantInfo.Value.//RGBA
+                var parts = constantInfo.Value.//RGBA
                     Remove(constantInfo.Value.Length - 1).Remove(0, 5).Split(',');
 
                 // The parts must be integers from 0 to 255. Any other value makes Convert.ToByte
                 // throw.
-                byte r = Convert.ToByte(retval[0]);
-                byte g = Convert.ToByte(retval[1]);
-                byte b = Convert.ToByte(retval[2]);
-                byte a = Convert.ToByte(retval[3]);
+                byte r = Convert.ToByte(parts[0]);
+                byte g = Convert.ToByte(parts[1]);
+                byte b = Convert.ToByte(parts[2]);
+                byte a = Convert.ToByte(parts[3]);
                 return new Color32(r, g, b, a);
             }
             // The fallback is Color.black, converted implicitly to Color32 (0,0,0,255).

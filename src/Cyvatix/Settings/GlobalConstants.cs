@@ -115,7 +115,7 @@ namespace Cyvatix.Settings
             return ConstantConverter.GetColor32(constant);
         }
 
-        #endregion GetConstanst
+        #endregion GetConstants
         #endregion Methods
     }
 }

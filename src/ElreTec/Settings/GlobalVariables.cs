@@ -40,7 +40,7 @@ public class GlobalVariables
 		 { 
 		    // Values are converted, not cast, so an int stored under the key reads back as a
 		    // float. A value that cannot be converted returns defaultValue instead of throwing.
-		    try { return (float)Convert.ToSingle(instance.variables[key]); }
+		    try { return Convert.ToSingle(instance.variables[key]); }
 			catch(Exception ex)
 			{
 				return defaultValue;
@@ -79,7 +79,7 @@ public class GlobalVariables
 	{
 	     if( instance.variables.ContainsKey(key) == true ) 
 		 { 
-		    try { return (bool)Convert.ToBoolean(instance.variables[key]); }
+		    try { return Convert.ToBoolean(instance.variables[key]); }
 			catch(Exception ex)
 			{
 				return defaultValue;

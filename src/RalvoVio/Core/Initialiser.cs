@@ -11,12 +11,12 @@ namespace RalvoVio.Core
         {
             // The result includes this object's own Transform, so the list is never empty and the
             // Destroy branch is not reached from here.
-            var childDatas = gameObject.GetComponentsInChildren<Transform>(true);
-            if (childDatas.Any())
+            var children = gameObject.GetComponentsInChildren<Transform>(true);
+            if (children.Any())
             {
-                foreach (var childData in childDatas)
+                foreach (var child in children)
                 {
-                    childData.gameObject.SetActive(true);
+                    child.gameObject.SetActive(true);
                 }
                 StartCoroutine(ActivateChildren());
             }

@@ -7,7 +7,7 @@ using UnityEngine;
 namespace Cyvatix.Core
 {
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
-    public class BundleXMLDesializerAttribute : XMLAttributeBase, ITypeXMLDeserializer
+    public class BundleXMLDeserializerAttribute : XMLAttributeBase, ITypeXMLDeserializer
     {
         public XMLDeserializer Deserializer { get; set; }
 
