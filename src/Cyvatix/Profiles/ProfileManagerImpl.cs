@@ -213,9 +213,9 @@ namespace Cyvatix.Profiles
 
         public bool SaveProfile(string name)
         {
-            var result = GetProfile(name);
-            if (result != null)
-            { return this.SaveProfile(result); }
+            var profile = GetProfile(name);
+            if (profile != null)
+            { return this.SaveProfile(profile); }
 
             Debug.LogError(
                 string.Format("Не найден профиль {0}", name));
@@ -229,8 +229,7 @@ namespace Cyvatix.Profiles
         {
             foreach (var profile in this.m_profiles)
             {
-                var res = this.SaveProfile(profile);
-                if (!res)
+                if (!this.SaveProfile(profile))
                 {
                     return false;
                 }
@@ -242,9 +241,9 @@ namespace Cyvatix.Profiles
         {
             // Profiles are saved before settings. Settings are saved even if saving a profile
             // failed.
-            bool retVal12, retVal3 = this.SaveAllProfiles();
-            retVal12  = this.SaveSettings();
-            return retVal3 && retVal12;
+            bool profilesSaved = this.SaveAllProfiles();
+            bool settingsSaved = this.SaveSettings();
+            return profilesSaved && settingsSaved;
         }
         #endregion
         #region Load
@@ -306,12 +305,12 @@ namespace Cyvatix.Profiles
 
         public bool LoadAll()
         {
-            var retval1 = this.LoadSettings();
-            var retlval2 = this.LoadAllProfiles();
+            var settingsLoaded = this.LoadSettings();
+            var profilesLoaded = this.LoadAllProfiles();
             // Settings must be loaded first so the stored current name is known. If that name is
             // missing, the current profile simply stays unset.
             this.SetCurrentProfile(m_settings.CurrentProfileName);
-            return retlval2 && retval1;
+            return profilesLoaded && settingsLoaded;
         }
         #endregion
         #region Path
@@ -329,9 +328,7 @@ namespace Cyvatix.Profiles
         {
             // A fixed directory under the application's data folder. The directory must already
             // exist, since nothing here creates it.
-            string path = "/data/data/" + Application.bundleIdentifier + "/files/";
-
-            return path;
+            return "/data/data/" + Application.bundleIdentifier + "/files/";
         }
 
         #endregion Private

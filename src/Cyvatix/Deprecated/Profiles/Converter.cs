@@ -121,10 +121,10 @@ namespace Cyvatix.Deprecated.Profiles
                 return;
             }
 
-            // The property name is open at this point, so WriteAdditionData must write exactly one
+            // The property name is open at this point, so WriteAdditionalData must write exactly one
             // JSON value.
             writer.WritePropertyName(field.Name);
-            WriteAdditionData(writer, field, serializer);
+            WriteAdditionalData(writer, field, serializer);
         }
 
         /// <summary>
@@ -155,7 +155,7 @@ namespace Cyvatix.Deprecated.Profiles
             return objectType.IsSubclassOf(typeof(FieldBase));
         }
 
-        protected virtual void WriteAdditionData(JsonWriter writer, FieldBase target, JsonSerializer serializer)
+        protected virtual void WriteAdditionalData(JsonWriter writer, FieldBase target, JsonSerializer serializer)
         {
         }
 
@@ -172,7 +172,7 @@ namespace Cyvatix.Deprecated.Profiles
     public class FieldBoolConverter : FieldBaseConverter
     {
 
-        protected override void WriteAdditionData(JsonWriter writer, FieldBase target, JsonSerializer serializer)
+        protected override void WriteAdditionalData(JsonWriter writer, FieldBase target, JsonSerializer serializer)
         {
             FieldBool field = target as FieldBool;
             if (field == null)
@@ -203,7 +203,7 @@ namespace Cyvatix.Deprecated.Profiles
     public class FieldFloatConverter : FieldBaseConverter
     {
 
-        protected override void WriteAdditionData(JsonWriter writer, FieldBase target, JsonSerializer serializer)
+        protected override void WriteAdditionalData(JsonWriter writer, FieldBase target, JsonSerializer serializer)
         {
             FieldFloat fieldFloat = target as FieldFloat;
             if (fieldFloat == null)
@@ -230,7 +230,7 @@ namespace Cyvatix.Deprecated.Profiles
     public class FieldFloatOneConverter : FieldBaseConverter
     {
 
-        protected override void WriteAdditionData(JsonWriter writer, FieldBase target, JsonSerializer serializer)
+        protected override void WriteAdditionalData(JsonWriter writer, FieldBase target, JsonSerializer serializer)
         {
             FieldFloatOne fieldFloat = target as FieldFloatOne;
             if (fieldFloat == null)
@@ -260,7 +260,7 @@ namespace Cyvatix.Deprecated.Profiles
     public class FieldIntConverter : FieldBaseConverter
     {
 
-        protected override void WriteAdditionData(JsonWriter writer, FieldBase target, JsonSerializer serializer)
+        protected override void WriteAdditionalData(JsonWriter writer, FieldBase target, JsonSerializer serializer)
         {
             FieldInt fieldInt = target as FieldInt;
             if (fieldInt == null)
@@ -290,7 +290,7 @@ namespace Cyvatix.Deprecated.Profiles
         /// Writes {"x", "y", "width", "height"}. Reading looks each key up by name, so key order in
         /// the file does not matter.
         /// </summary>
-        protected override void WriteAdditionData(JsonWriter writer, FieldBase target, JsonSerializer serializer)
+        protected override void WriteAdditionalData(JsonWriter writer, FieldBase target, JsonSerializer serializer)
         {
             FieldRect field = target as FieldRect;
             if (field == null)
@@ -378,7 +378,7 @@ namespace Cyvatix.Deprecated.Profiles
     public class FieldStringConverter : FieldBaseConverter
     {
 
-        protected override void WriteAdditionData(JsonWriter writer, FieldBase target, JsonSerializer serializer)
+        protected override void WriteAdditionalData(JsonWriter writer, FieldBase target, JsonSerializer serializer)
         {
             FieldString field = target as FieldString;
             if (field == null)
@@ -408,7 +408,7 @@ namespace Cyvatix.Deprecated.Profiles
         /// <summary>
         /// Writes {"is_over": bool, "steps": [{"name": ..., "is_over": ...}, ...]} in list order.
         /// </summary>
-        protected override void WriteAdditionData(JsonWriter writer, FieldBase target, JsonSerializer serializer)
+        protected override void WriteAdditionalData(JsonWriter writer, FieldBase target, JsonSerializer serializer)
         {
             FieldTutorial field = target as FieldTutorial;
             if (field == null)
@@ -436,7 +436,7 @@ namespace Cyvatix.Deprecated.Profiles
         }
 
         /// <summary>
-        /// Reads back what WriteAdditionData writes; steps are replaced as a whole.
+        /// Reads back what WriteAdditionalData writes; steps are replaced as a whole.
         /// </summary>
         protected override object ReadAdditionalData(JToken container, FieldBase target)
         {
@@ -463,7 +463,7 @@ namespace Cyvatix.Deprecated.Profiles
     public class FieldVector2Converter : FieldBaseConverter
     {
 
-        protected override void WriteAdditionData(JsonWriter writer, FieldBase target, JsonSerializer serializer)
+        protected override void WriteAdditionalData(JsonWriter writer, FieldBase target, JsonSerializer serializer)
         {
             FieldVector2 field = target as FieldVector2;
             if (field == null)
@@ -523,7 +523,7 @@ namespace Cyvatix.Deprecated.Profiles
     public class FieldVector3Converter : FieldBaseConverter
     {
 
-        protected override void WriteAdditionData(JsonWriter writer, FieldBase target, JsonSerializer serializer)
+        protected override void WriteAdditionalData(JsonWriter writer, FieldBase target, JsonSerializer serializer)
         {
             FieldVector3 field = target as FieldVector3;
             if (field == null)
@@ -595,7 +595,7 @@ namespace Cyvatix.Deprecated.Profiles
     public class FieldVector4Converter : FieldBaseConverter
     {
 
-        protected override void WriteAdditionData(JsonWriter writer, FieldBase target, JsonSerializer serializer)
+        protected override void WriteAdditionalData(JsonWriter writer, FieldBase target, JsonSerializer serializer)
         {
             FieldVector4 field = target as FieldVector4;
             if (field == null)

@@ -8,7 +8,7 @@ namespace Cyvatix.Deprecated.Profiles
 			Newtonsoft.Json.JsonSerializer serializer
 		)
 		{
-			FieldLevel thatField = value as FieldLevel;
+			FieldLevel level = value as FieldLevel;
 
 			writer.WriteStartObject();
 
@@ -19,38 +19,38 @@ namespace Cyvatix.Deprecated.Profiles
 			writer.Formatting = Newtonsoft.Json.Formatting.None;
 
 			// A value that is not a FieldLevel, or is null, is written as an empty object {}.
-			if(thatField != null)
+			if(level != null)
 			{
 				writer.WritePropertyName("Name");
-				writer.WriteValue(thatField.Name);
+				writer.WriteValue(level.Name);
 				// With formatting off, these explicit spaces are the only separators that keep the
 				// one-line output readable.
 				writer.WriteWhitespace(" ");
 
 				writer.WritePropertyName("IsLocked");
-				writer.WriteValue(thatField.IsLocked);
+				writer.WriteValue(level.IsLocked);
 				writer.WriteWhitespace(" ");
 
 				writer.WritePropertyName("IsBought");
-				writer.WriteValue(thatField.IsBought);
+				writer.WriteValue(level.IsBought);
 				writer.WriteWhitespace(" ");
 
 				writer.WritePropertyName("IsPassed");
-				writer.WriteValue(thatField.IsPassed);
+				writer.WriteValue(level.IsPassed);
 				writer.WriteWhitespace(" ");
 
 				writer.WritePropertyName("MaxCountStars");
-				writer.WriteValue(thatField.MaxCountStars);
+				writer.WriteValue(level.MaxCountStars);
 				writer.WriteWhitespace(" ");
 
 				writer.WritePropertyName("CountStars");
-				writer.WriteValue(thatField.CountStars);
+				writer.WriteValue(level.CountStars);
 				writer.WriteWhitespace(" ");
 
 				writer.WritePropertyName("CustomFields");
 				writer.WriteStartArray();
 
-				foreach(FieldLevel.CustomField field in thatField.CustomFields)
+				foreach(FieldLevel.CustomField field in level.CustomFields)
 				{
 					writer.WriteStartObject();
 

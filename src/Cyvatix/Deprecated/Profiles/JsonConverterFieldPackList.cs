@@ -2,7 +2,7 @@ namespace Cyvatix.Deprecated.Profiles
 {
 	public class JsonConverterFieldPackList : FieldBaseConverter
 	{
-		protected override void WriteAdditionData(
+		protected override void WriteAdditionalData(
 			Newtonsoft.Json.JsonWriter writer,
 			FieldBase target,
 			Newtonsoft.Json.JsonSerializer serializer

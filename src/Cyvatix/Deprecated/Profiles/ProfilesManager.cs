@@ -367,9 +367,9 @@ namespace Cyvatix.Deprecated.Profiles
 			return path;
 		}
 
-		private bool SaveProfile(Profile thatProfile)
+		private bool SaveProfile(Profile profile)
 		{
-			string path = GetProfilePath() + thatProfile.name;
+			string path = GetProfilePath() + profile.name;
 
 			Newtonsoft.Json.JsonWriter writer;
 
@@ -390,16 +390,16 @@ namespace Cyvatix.Deprecated.Profiles
 			writer.Formatting = Newtonsoft.Json.Formatting.Indented;
 
 			Converter converter = new Converter();
-			converter.WriteJson(writer, thatProfile, new Newtonsoft.Json.JsonSerializer());
+			converter.WriteJson(writer, profile, new Newtonsoft.Json.JsonSerializer());
 
 			writer.Close();
 
 			return true;
 		}
 
-		private bool LoadProfile(Profile thatProfile)
+		private bool LoadProfile(Profile profile)
 		{
-			string path = GetProfilePath() + thatProfile.name;
+			string path = GetProfilePath() + profile.name;
 
 			Newtonsoft.Json.JsonReader reader;
 
@@ -415,10 +415,10 @@ namespace Cyvatix.Deprecated.Profiles
 			}
 
 			if(reader == null)
-				return SaveProfile(thatProfile);
+				return SaveProfile(profile);
 
 			Converter converter = new Converter();
-			object obj = converter.ReadJson(reader, thatProfile.GetType(), thatProfile, new Newtonsoft.Json.JsonSerializer());
+			converter.ReadJson(reader, profile.GetType(), profile, new Newtonsoft.Json.JsonSerializer());
 
 			reader.Close();
 
@@ -497,9 +497,7 @@ namespace Cyvatix.Deprecated.Profiles
 			if( ! obj.TryGetValue("version", out token) )
 				return m_version - 1;
 
-			float version = (float) token;
-
-			return version;
+			return (float) token;
 		}
 
 		private bool CheckSave()
