@@ -12,7 +12,7 @@ namespace Game.Tests.Framework
         private static void Forget(System.Type type)
         {
             var instance = type.GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-            type.GetField("isInitialize", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(instance, false);
+            type.GetField("isInitialized", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(instance, false);
         }
 
         [Fact]

@@ -60,17 +60,15 @@ namespace Cyvatix.Core
 
         private void SetDraggedPosition(PointerEventData data)
         {
-            var pos = GetWorldPoint(data);
-            transform.position = pos + m_clickDelta;
+            transform.position = GetWorldPoint(data) + m_clickDelta;
         }
 
         private Vector3 GetWorldPoint(PointerEventData data)
         {
-            var pos = data.position;
             var cam = data.pressEventCamera;
             // Without a press camera the point is Vector3.zero, so the offset and the dragged
             // position are computed from the origin.
-            return cam != null ? cam.ScreenToWorldPoint(pos) : Vector3.zero;
+            return cam != null ? cam.ScreenToWorldPoint(data.position) : Vector3.zero;
         }
 
         /// <summary>

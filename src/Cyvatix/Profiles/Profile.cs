@@ -53,8 +53,8 @@ namespace Cyvatix.Profiles
             var providers = defaultPlayerFields.GetComponents<BaseValueProvider>();
 
             // If two providers share one Name, the later component overwrites the earlier one.
-            foreach (var activator in providers)
-            { profile.SetValue(activator.Name, activator.GetValue()); }
+            foreach (var provider in providers)
+            { profile.SetValue(provider.Name, provider.GetValue()); }
 
             return profile;
         }
@@ -124,12 +124,12 @@ namespace Cyvatix.Profiles
 
                     using
                         (
-                        XMLDeserializerBasicTypes serializer =
+                        XMLDeserializerBasicTypes deserializer =
                         new XMLDeserializerBasicTypes(reader)
                         )
                     {
                         object outObj;
-                        serializer.Deserialize(out outObj);
+                        deserializer.Deserialize(out outObj);
 
                         if (outObj is Bundle)
                         {

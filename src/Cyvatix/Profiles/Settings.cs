@@ -98,7 +98,7 @@ namespace Cyvatix.Profiles
                         if (string.IsNullOrEmpty(version) &&
                             line.StartsWith("Version: "))
                         {
-                            version = line.Substring(("Version: ").Length); ;
+                            version = line.Substring(("Version: ").Length);
                         }
                         if (string.IsNullOrEmpty(typeConverter) &&
                             line.StartsWith("TypeConverter: "))
@@ -138,12 +138,12 @@ namespace Cyvatix.Profiles
 
                     using
                         (
-                        XMLDeserializerBasicTypes serializer =
+                        XMLDeserializerBasicTypes deserializer =
                         new XMLDeserializerBasicTypes(reader)
                         )
                     {
                         object outObj;
-                        serializer.Deserialize(out outObj);
+                        deserializer.Deserialize(out outObj);
 
                         if (outObj is Bundle)
                         {

@@ -157,7 +157,7 @@ namespace Cyvatix.Settings
         private static readonly Edition instance = new Edition();
         private string editionName;
         private ConstantsList constants;
-        private bool isInitialize;
+        private bool isInitialized;
 
         #region Methods
 
@@ -168,7 +168,7 @@ namespace Cyvatix.Settings
         {
             instance.editionName = editionName;
             instance.constants = constants;
-            instance.isInitialize = true;
+            instance.isInitialized = true;
             return true;
         }
 
@@ -187,7 +187,7 @@ namespace Cyvatix.Settings
         #endregion Properties
 
         #region GetConstants
-        public static bool IsInit() { return instance.isInitialize; }
+        public static bool IsInit() { return instance.isInitialized; }
 
         public static float GetFloat(string key)
         {

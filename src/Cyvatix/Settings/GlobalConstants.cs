@@ -47,15 +47,15 @@ namespace Cyvatix.Settings
 
         private ConstantsList constants;
 
-        private bool isInitialize;
+        private bool isInitialized;
 
         public static bool Initialize(ConstantsList constants)
         {
             instance.constants = constants;
-            instance.isInitialize = true;
-            return instance.isInitialize;
+            instance.isInitialized = true;
+            return instance.isInitialized;
         }
-        public static bool IsInit() { return instance.isInitialize; }
+        public static bool IsInit() { return instance.isInitialized; }
 
         #region Methods
         #region GetConstants
