@@ -379,8 +379,7 @@ public class GameplaySceneController:MonoBehaviour
 		{
 			valueBytes[i] ^= 250;
 		}
-		int result = BitConverter.ToInt32(valueBytes, 0);
-		return result;
+		return BitConverter.ToInt32(valueBytes, 0);
 	}
 	private void Update()
 	{
