@@ -97,13 +97,13 @@ namespace Cyvatix.Core
         {
             // When names repeat, the first entry in the list wins. A null Prefabs list would throw
             // here.
-            var temp = Settings.Prefabs.FirstOrDefault(x => x.Name == name);
-            if (temp == null)
+            var prefab = Settings.Prefabs.FirstOrDefault(x => x.Name == name);
+            if (prefab == null)
             {
                 Debug.LogErrorFormat("Не найден префаб с именем {0}.", name);
                 return null;
             }
-            return temp.GameObject;
+            return prefab.GameObject;
         }
     }
 }
