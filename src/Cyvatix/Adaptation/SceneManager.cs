@@ -58,14 +58,14 @@ namespace Cyvatix.Adaptation
             
             // Aliases are matched by exact, case-sensitive string equality, and only the first
             // entry with a given alias is ever used.
-            var find = m_settings.aliases.FirstOrDefault(data => data.alias == alias);
-            if (find == null)
+            var sceneAlias = m_settings.aliases.FirstOrDefault(data => data.alias == alias);
+            if (sceneAlias == null)
             {
                 Debug.LogError("SceneAlias с указанным псевдонимом не найден в SceneSettings.");
                 return string.Empty;
             }
 
-            if (find.templates.Count <= 0)
+            if (sceneAlias.templates.Count <= 0)
             {
                 Debug.LogError("Список шаблонов в SceneAlias пуст.");
                 return string.Empty;
@@ -73,8 +73,8 @@ namespace Cyvatix.Adaptation
 
             // The first template whose table cell for the current scale and form factor is true
             // wins, so template order in the list sets the priority.
-            var need = find.templates.FirstOrDefault(data => data.table[scaleCoefficient, formFactor] == true);
-            if (need == null)
+            var template = sceneAlias.templates.FirstOrDefault(data => data.table[scaleCoefficient, formFactor] == true);
+            if (template == null)
             {
                 Debug.LogError("Шаблон с параметрами текущего коэффициента масштабирования и форм-фактора не найден.");
                 return string.Empty;
@@ -82,11 +82,11 @@ namespace Cyvatix.Adaptation
 
             // The template's own scene name is used only when the template asks for it and the
             // build is a debug build. Release builds always get the generated name.
-            bool isDebug = need.useTemplateMode && Debug.isDebugBuild;
+            bool isDebug = template.useTemplateMode && Debug.isDebugBuild;
             // For alias "Menu" this gives "Menu_" followed by the form factor and scale enum
             // member names joined by underscores. Scene names in the build must match that exact
             // pattern.
-            return isDebug ? need.name : string.Format("{0}_{1}_{2}", alias, formFactor, scaleCoefficient);
+            return isDebug ? template.name : string.Format("{0}_{1}_{2}", alias, formFactor, scaleCoefficient);
         }
     }
 }

@@ -131,7 +131,7 @@ namespace Cyvatix.AssetBundles
 
                 // Resolves the requested name to the manifest's name, which may carry a variant
                 // suffix. The hash lookup and the URL must use this resolved name.
-                string name = UpdateAssetBundleName(assetBundleName);
+                string name = ResolveAssetBundleName(assetBundleName);
                 if(string.IsNullOrEmpty(name))
                     return null;
 
@@ -175,7 +175,7 @@ namespace Cyvatix.AssetBundles
             }
             else
             {
-                string name = UpdateAssetBundleName(assetBundleName);
+                string name = ResolveAssetBundleName(assetBundleName);
                 if (string.IsNullOrEmpty(name))
                     return operations;
 
@@ -298,7 +298,7 @@ namespace Cyvatix.AssetBundles
         /// An exact manifest name is tried first, then a variant match. Returns empty after logging
         /// when neither is found.
         /// </summary>
-        private string UpdateAssetBundleName(string assetBundleName)
+        private string ResolveAssetBundleName(string assetBundleName)
         {
             if (AssetBundleManifest == null)
             {
@@ -412,11 +412,9 @@ namespace Cyvatix.AssetBundles
                         DownloadAssetBundleOperation l_downloadAssetBundleOperation = l_operation as DownloadAssetBundleOperation;
                         if (l_downloadAssetBundleOperation != null)
                         {
-                            string l_assetBundleName = l_downloadAssetBundleOperation.AssetBundleName;
-                            AssetBundle l_assetBundle = l_downloadAssetBundleOperation.AssetBundle;
                             // A bundle queued twice (requested again before it finished, or a
                             // shared dependency) is recorded once, under the latest download.
-                            DownloadedAssetBundles[l_assetBundleName] = l_assetBundle;
+                            DownloadedAssetBundles[l_downloadAssetBundleOperation.AssetBundleName] = l_downloadAssetBundleOperation.AssetBundle;
                         }
                     }
 
@@ -444,15 +442,12 @@ namespace Cyvatix.AssetBundles
                 IOperation l_operation = LoadAssetOperations.Peek();
                 if (l_operation.IsDone)
                 {
-                    if (l_operation.IsDone)
+                    if (l_operation.IsError)
                     {
-                        if (l_operation.IsError)
-                        {
-                            Debug.LogErrorFormat("Произошла ошибка при выполнении операции. Сообщение: {0}.", l_operation.ErrorMessage);
-                        }
-
-                        LoadAssetOperations.Dequeue();
+                        Debug.LogErrorFormat("Произошла ошибка при выполнении операции. Сообщение: {0}.", l_operation.ErrorMessage);
                     }
+
+                    LoadAssetOperations.Dequeue();
                 }
                 else if (!l_operation.IsStarted)
                 {

@@ -105,8 +105,8 @@ namespace Cyvatix.Tools
             // GetType returns the concrete subclass, so the attributes placed on it decide which
             // types are handled. The inherit flag is false, so attributes on base classes are not
             // used.
-            var l_object = GetType();
-            object[] l_attributes = l_object.GetCustomAttributes(typeof(ITypeCrypt),false);
+            var l_type = GetType();
+            object[] l_attributes = l_type.GetCustomAttributes(typeof(ITypeCrypt),false);
             ITypeCrypt[] l_typeCrypts = l_attributes as ITypeCrypt[];
 
             foreach(var l_item in l_typeCrypts)

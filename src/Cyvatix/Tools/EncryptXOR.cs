@@ -22,8 +22,7 @@ namespace Cyvatix.Tools
         {
             byte[] convert = BitConverter.GetBytes(value);
             convert[0] ^= Key;
-            char val = BitConverter.ToChar(convert, 0);
-            return val;
+            return BitConverter.ToChar(convert, 0);
         }
         /// <summary>
         /// Each char goes through Char, so the result has the same length as the input. An empty
@@ -49,8 +48,7 @@ namespace Cyvatix.Tools
             {
                 convert[i] ^= Key;
             }
-            double val = BitConverter.ToDouble(convert, 0);
-            return val;
+            return BitConverter.ToDouble(convert, 0);
         }
         public static float Float(float value)
         {
@@ -59,8 +57,7 @@ namespace Cyvatix.Tools
             {
                 convert[i] ^= Key;
             }
-            float val = BitConverter.ToSingle(convert, 0);
-            return val;
+            return BitConverter.ToSingle(convert, 0);
         }
         /// <summary>
         /// Every byte is XORed with Key, so 0 becomes 0xFAFAFAFA, which reads back as -84215046.
@@ -74,8 +71,7 @@ namespace Cyvatix.Tools
             {
                 convert[i] ^= Key;
             }
-            int val = BitConverter.ToInt32(convert, 0);
-            return val;
+            return BitConverter.ToInt32(convert, 0);
         }
         public static long Long(long value)
         {
@@ -84,8 +80,7 @@ namespace Cyvatix.Tools
             {
                 convert[i] ^= Key;
             }
-            long val = BitConverter.ToInt64(convert, 0);
-            return val;
+            return BitConverter.ToInt64(convert, 0);
         }
         public static short Short(short value)
         {
@@ -94,8 +89,7 @@ namespace Cyvatix.Tools
             {
                 convert[i] ^= Key;
             }
-            short val = BitConverter.ToInt16(convert, 0);
-            return val;
+            return BitConverter.ToInt16(convert, 0);
         }
         public static uint UInt(uint value)
         {
@@ -104,8 +98,7 @@ namespace Cyvatix.Tools
             {
                 convert[i] ^= Key;
             }
-            uint val = BitConverter.ToUInt32(convert, 0);
-            return val;
+            return BitConverter.ToUInt32(convert, 0);
         }
         public static ulong ULong(ulong value)
         {
@@ -114,8 +107,7 @@ namespace Cyvatix.Tools
             {
                 convert[i] ^= Key;
             }
-            ulong val = BitConverter.ToUInt64(convert, 0);
-            return val;
+            return BitConverter.ToUInt64(convert, 0);
         }
         public static ushort UShort(ushort value)
         {
@@ -124,8 +116,7 @@ namespace Cyvatix.Tools
             {
                 convert[i] ^= Key;
             }
-            ushort val = BitConverter.ToUInt16(convert, 0);
-            return val;
+            return BitConverter.ToUInt16(convert, 0);
         }
 
     }

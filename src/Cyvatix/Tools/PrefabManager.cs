@@ -146,19 +146,19 @@ namespace Cyvatix.Tools
 
         public T Create<T>(string name) where T : Component
         {
-            var gameObject = Create(name);
+            var result = Create(name);
 
-            if(gameObject == null)
+            if(result == null)
             {
                 Debug.LogError("Объект не создан.");
                 return null;
             }
 
             // If the copy has no T on its root object it is destroyed and null is returned.
-            var component = gameObject.GetComponent<T>();
+            var component = result.GetComponent<T>();
             if (component == null)
             {
-                Destroy(gameObject);
+                Destroy(result);
             }
 
             return component;

@@ -62,12 +62,12 @@ namespace Cyvatix.UI
 		{
 			var group = GetComponent<GridLayoutGroup>();
 			int objectsBetween;
-			float gabaritsScale;
+			float sidesScale;
 
 			if (m_showSides == 0)
 			{
 				objectsBetween = 1;
-				gabaritsScale = 0;
+				sidesScale = 0;
 			}
 			else
 			{
@@ -75,7 +75,7 @@ namespace Cyvatix.UI
 				// 1). Example: display 1000, cell 400, percent 0.5, sides 1 gives (1000 - 400 * 2)
 				// / 2 = 100, so one centred cell and half of each neighbour fill the view.
 				objectsBetween = (2 * m_showSides - 1);
-				gabaritsScale = 2 * m_percent;
+				sidesScale = 2 * m_percent;
 			}
 
 			// Cell width sum
@@ -86,7 +86,7 @@ namespace Cyvatix.UI
 			// Ширина видимой области
 			var displayWidth = GetDisplayWidth();
 
-			var spacing = displayWidth - (cellWidthSum * (gabaritsScale + objectsBetween));
+			var spacing = displayWidth - (cellWidthSum * (sidesScale + objectsBetween));
 			spacing /= objectsBetween + 1;
 
 			var groupSelfSpacings = group.spacing;
@@ -113,14 +113,14 @@ namespace Cyvatix.UI
 		/// <returns> Width of the displayed area. </returns>
 		float GetDisplayWidth()
 		{
-			Transform parentsCanvas = transform.parent;
+			Transform parentTransform = transform.parent;
 
-			if (parentsCanvas == null)
+			if (parentTransform == null)
 				return Screen.width;
 
 			// Найти родительский обьект, size которого будет определять длину ViewPort'a
 			// Т.е. родительское меню рамер которого не выходит за пределы canvas'а
-			RectTransform parent = parentsCanvas.GetComponentInParent<RectTransform>();
+			RectTransform parent = parentTransform.GetComponentInParent<RectTransform>();
 			// A Canvas parent means the viewport is the whole screen.
 			if (parent == null || parent.GetComponent<Canvas>() != null)
 				return Screen.width;

@@ -96,7 +96,7 @@ namespace Cyvatix.UI
 		void FinishStepHandler(TweenerBase tweener)
 		{
 			// Finish events from any other tweener are ignored.
-			if (tweener != (TweenerBase)m_tweener)
+			if (tweener != m_tweener)
 				return;
 
 			m_tweener.Stop();

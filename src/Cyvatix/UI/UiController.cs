@@ -56,7 +56,7 @@ namespace Cyvatix.UI
 		/// Opens panel with need trigger.
 		/// </summary>
 		/// <param name="name">Page name.</param>
-		/// <param name="triggers">Dictionary for panels and trigers.</param>
+		/// <param name="triggers">Dictionary for panels and triggers.</param>
 		/// <param name="onAfterOpen">Action after opening of page.</param>
 		/// <remarks>Method use all panels of page but from dictionary of triggers. Condition: count of triggers and panels must be equals.</remarks>
 		public static void Open(string name, Dictionary<string, string> triggers, Action<UiPage> onAfterOpen = null)
@@ -98,7 +98,7 @@ namespace Cyvatix.UI
 		/// Opens panel with need trigger in modal window.
 		/// </summary>
 		/// <param name="name">Page name.</param>
-		/// <param name="triggers">Dictionary for panels and trigers.</param>
+		/// <param name="triggers">Dictionary for panels and triggers.</param>
 		/// <param name="onAfterOpen">Action after opening of page.</param>
 		/// <remarks>Method use all panels of page but from dictionary of triggers.</remarks>
 		public static void OpenModal(string name, Dictionary<string, string> triggers, Action<UiPage> onAfterOpen = null)
@@ -138,7 +138,7 @@ namespace Cyvatix.UI
 		/// Close panel with need trigger.
 		/// </summary>
 		/// <param name="name">Page name.</param>
-		/// <param name="triggers">Dictionary for panels and trigers.</param>
+		/// <param name="triggers">Dictionary for panels and triggers.</param>
 		/// <param name="onBeforeClose">Action after closing of page.</param>
 		/// <remarks>Method use all panels of page but from dictionary of triggers.</remarks>
 		public static void Close(string name, Dictionary<string, string> triggers, Action<UiPage> onBeforeClose = null)

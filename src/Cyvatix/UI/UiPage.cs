@@ -47,8 +47,7 @@ namespace Cyvatix.UI
 			int i = 0;
 			foreach (var panel in panels)
 			{
-				var info = FillPanelInfo(panel);
-				this.m_panelsInfoList[i] = info;
+				this.m_panelsInfoList[i] = FillPanelInfo(panel);
 				i++;
 			}
 		}
@@ -58,8 +57,7 @@ namespace Cyvatix.UI
 		{
 			foreach (var panel in Panels)
 			{
-				var l_panel = panel;
-				var info = this.m_panelsInfoList.FirstOrDefault(x => x.Panel.name == l_panel.name);
+				var info = this.m_panelsInfoList.FirstOrDefault(x => x.Panel.name == panel.name);
 				if (info != null)
 				{
 					panel.CanvasGroup.interactable = info.PreviousValueIntrectable;

@@ -75,7 +75,7 @@ namespace Cyvatix.UI
 		/// <summary> Hide panel.</summary>
 		/// <param name="trigger">The name of the trigger animator.</param>
 		/// <remarks>If panel already hide that Hide call will be ignored.</remarks>
-		/// <remarks>After hidding panel will be deativerd.</remarks>
+		/// <remarks>After hiding, the panel is deactivated.</remarks>
 		public void Hide(string trigger)
 		{
 			if (!this.IsShowed) { return; }

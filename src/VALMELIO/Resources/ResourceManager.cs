@@ -28,9 +28,7 @@ namespace VALMELIO.Resources
         public Resource GetResource(string resourceGroupName, string resourceName)
         {
             var resourceGroup = GetResourceGroup(resourceGroupName);
-            var resource = resourceGroup.GetResource(resourceName);
-
-            return resource;
+            return resourceGroup.GetResource(resourceName);
         }
 
         /// <summary>
@@ -39,9 +37,7 @@ namespace VALMELIO.Resources
         /// </summary>
         public ResourceGroup GetResourceGroup(string resourceGroupName)
         {
-            var resourceGroup = Settings.GetResourceGroup(resourceGroupName);
-
-            return resourceGroup;
+            return Settings.GetResourceGroup(resourceGroupName);
         }
     }
 }

@@ -34,9 +34,7 @@ namespace VALMELIO.Resources
         {
             // Throws InvalidOperationException if no group has this name; with duplicate names the
             // first one wins.
-            var resourceGroup = ResourceGroupList.First(group => group.Name == resourceGroupName);
-
-            return resourceGroup;
+            return ResourceGroupList.First(group => group.Name == resourceGroupName);
         }
     }
 }
