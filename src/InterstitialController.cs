@@ -129,11 +129,11 @@ public class InterstitialController
     /// </summary>
     public void ShowInterstitialOrCrossPromo()
     {
-        if (AdMobWrapper.Instance.IsInterstitialLoad(CROSS_PROMO))
+        if (AdMobWrapper.Instance.IsInterstitialLoaded(CROSS_PROMO))
         {
             AdMobWrapper.Instance.ShowInterstitial(CROSS_PROMO);
         }
-        else if (AdMobWrapper.Instance.IsInterstitialLoad(INTERSTITIAL))
+        else if (AdMobWrapper.Instance.IsInterstitialLoaded(INTERSTITIAL))
         {
             AdMobWrapper.Instance.ShowInterstitial(INTERSTITIAL);
         }

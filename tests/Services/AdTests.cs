@@ -33,14 +33,14 @@ namespace Game.Tests.Services
             admob.LoadInterstitial("Interstitial");
             Host.Advance(0.5f);
             Assert.Equal(new[] { Banner }, Ad.ShownBanners);
-            Assert.True(admob.IsInterstitialLoad("Interstitial"));
+            Assert.True(admob.IsInterstitialLoaded("Interstitial"));
 
             admob.HideBanner("Default");
             admob.ShowInterstitial("Interstitial");
             Host.Advance(0.5f);
             Assert.Empty(Ad.ShownBanners);
             Assert.Equal(new[] { Interstitial }, Ad.ShownInterstitials);
-            Assert.False(admob.IsInterstitialLoad("Interstitial"));
+            Assert.False(admob.IsInterstitialLoaded("Interstitial"));
             Assert.Equal(new[] { "banner Default True", "banner Missing False", "load Interstitial True", "show True" }, log.OrderBy(l => l));
         }
 

@@ -97,7 +97,7 @@ namespace Game.Tests.Services
             Host.Advance(3);
 
             Assert.True(controller == null);
-            Assert.Equal(WrapperType.AD_COLONY, WrapperTypeQueue.Instance.Deueue("video"));
+            Assert.Equal(WrapperType.AD_COLONY, WrapperTypeQueue.Instance.Dequeue("video"));
             Assert.Equal(WrapperType.PARSE, WrapperTypeQueue.Instance.Peek("video"));
             Assert.Equal(WrapperType.DUMMY, WrapperTypeQueue.Instance.Peek("banner"));
             Assert.Contains("Error: Не удалось преобразовать значение 'Unknown' в WrapperType.", Debug.Logged);

@@ -322,7 +322,7 @@ namespace Cyvatix.AdMobWrapper
         /// <summary>
         /// Returns false for an alias that has never been loaded, without creating a wrapper.
         /// </summary>
-        public bool IsInterstitialLoad(string alias)
+        public bool IsInterstitialLoaded(string alias)
         {
             if(InterstitialWrappers.ContainsKey(alias) == false)
             {
@@ -434,7 +434,7 @@ namespace Cyvatix.AdMobWrapper
 
             if(InterstitialWrappers.ContainsKey(alias) == false)
             {
-                var interstitialSettings = Settings.Interstitials.Find((intersitial) => intersitial.Alias == alias);
+                var interstitialSettings = Settings.Interstitials.Find((interstitial) => interstitial.Alias == alias);
 
                 if(interstitialSettings == null)
                 {

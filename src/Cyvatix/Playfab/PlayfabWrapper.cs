@@ -132,7 +132,7 @@ namespace Cyvatix.Playfab
 
         public void RequestStoreItems()
         {
-            m_coroutineQueue.Enqueue(RequestStoreItemsRoutines());
+            m_coroutineQueue.Enqueue(RequestStoreItemsRoutine());
         }
         #endregion
 
@@ -400,7 +400,7 @@ namespace Cyvatix.Playfab
 
         #region Store_ITEMS
 
-        IEnumerator RequestStoreItemsRoutines()
+        IEnumerator RequestStoreItemsRoutine()
         {
             if (!IsLogin)
             {

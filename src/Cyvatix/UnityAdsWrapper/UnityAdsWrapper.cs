@@ -181,7 +181,7 @@ namespace Cyvatix.UnityAdsWrapper
             {
                 // Find returns the first entry with a matching alias, so a duplicate alias in the
                 // settings is silently ignored.
-                var l_settings = this.Settings.Videos.Find(interstitial => interstitial.Alias == alias);
+                var l_settings = this.Settings.Videos.Find(video => video.Alias == alias);
 
                 if(l_settings == null)
                 {
@@ -278,7 +278,7 @@ namespace Cyvatix.UnityAdsWrapper
 
                 // A load call made while a poll is already queued adds another poll behind it.
                 // Each one raises its own result event.
-                m_coroutineQueue.Enqueue(this.LoadCorountine());
+                m_coroutineQueue.Enqueue(this.LoadRoutine());
             }
 
             public void Show()
@@ -290,10 +290,10 @@ namespace Cyvatix.UnityAdsWrapper
                     return;
                 }
 
-                m_coroutineQueue.Enqueue(this.ShowCorountine());
+                m_coroutineQueue.Enqueue(this.ShowRoutine());
             }
 
-            private IEnumerator ShowCorountine()
+            private IEnumerator ShowRoutine()
             {
                 ShowOptions l_showOptions = new ShowOptions();
                 // The result comes asynchronously through this callback, after the coroutine has
@@ -316,7 +316,7 @@ namespace Cyvatix.UnityAdsWrapper
             /// Polls once per second. After 30 failed checks, about 30 seconds, it reports failure.
             /// A video that becomes ready at any check reports success at once.
             /// </summary>
-            private IEnumerator LoadCorountine()
+            private IEnumerator LoadRoutine()
             {
                 int l_index = 0;
                 while(!this.IsLoaded())

@@ -148,9 +148,9 @@ namespace Cyvatix.WebServices
 
             // Every configured zone is passed to Configure, in list order; Configure runs once per
             // connect.
-            string[] l_zones = Settings.Videos.Select((interstitial) =>
+            string[] l_zones = Settings.Videos.Select((video) =>
             {
-                return interstitial.ZoneId;
+                return video.ZoneId;
             }).ToArray();
 
             // Handlers are assigned, not added, so they replace any others set on AdColony;
@@ -223,9 +223,9 @@ namespace Cyvatix.WebServices
             // the same alias reuse it.
             if (!VideoWrappers.ContainsKey(alias))
             {
-                AdColonySettings.Video l_settings = Settings.Videos.Find((interstitial) =>
+                AdColonySettings.Video l_settings = Settings.Videos.Find((video) =>
                 {
-                    return interstitial.Alias == alias;
+                    return video.Alias == alias;
                 });
                 if (l_settings == null)
                 {
@@ -236,14 +236,14 @@ namespace Cyvatix.WebServices
                     }
                     yield break;
                 }
-                VideoWrapper l_interstitialWrapper = new VideoWrapper(l_settings);
-                VideoWrappers.Add(alias, l_interstitialWrapper);
+                VideoWrapper l_videoWrapper = new VideoWrapper(l_settings);
+                VideoWrappers.Add(alias, l_videoWrapper);
             }
             VideoWrappers[alias].Load();
             yield return null;
         }
 
-        IEnumerator ShowInterstitialRoutine(string alias, Action<bool> onResult = null)
+        IEnumerator ShowVideoRoutine(string alias, Action<bool> onResult = null)
         {
             if (alias == null)
             {
@@ -336,7 +336,7 @@ namespace Cyvatix.WebServices
 
         public void ShowVideo(string alias, Action<bool> onResult = null)
         {
-            m_coroutineQueue.Enqueue(ShowInterstitialRoutine(alias, onResult));
+            m_coroutineQueue.Enqueue(ShowVideoRoutine(alias, onResult));
         }
         #endregion
 
@@ -430,7 +430,7 @@ namespace Cyvatix.WebServices
                     Extensions.SafeInvoke(AdColonyWrapper.Instance.VideoLoadResult, AdColonyWrapper.Instance, new ActionResultEventArgs(true, Settings.Alias, string.Empty));
                     return;
                 }
-                m_coroutineQueue.Enqueue(LoadCorountine());
+                m_coroutineQueue.Enqueue(LoadRoutine());
             }
 
             public void Show(Action<bool> onResult = null)
@@ -441,7 +441,7 @@ namespace Cyvatix.WebServices
 
 
             #region Routines
-            IEnumerator LoadCorountine()
+            IEnumerator LoadRoutine()
             {
                 float l_timeStart = Time.time;
                 // Checks availability every frame for up to 30 s of game time, then reports a

@@ -20,7 +20,7 @@ namespace Cyvatix.WebServices
 
 		#endregion
 
-		#region Private fileds
+		#region Private fields
 
 		#region Constants
 

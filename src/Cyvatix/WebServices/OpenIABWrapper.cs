@@ -195,13 +195,12 @@ namespace Cyvatix.WebServices
             var skuDetailsList = inventory.GetAllAvailableSkus();
             foreach (var skuDetails in skuDetailsList)
             {
-                var l_skuDetails = skuDetails;
-                var l_inAppData = Settings.StoreProducts.CurrentInApp.All.FirstOrDefault(data => data.SKU == l_skuDetails.Sku);
+                var l_inAppData = Settings.StoreProducts.CurrentInApp.All.FirstOrDefault(data => data.SKU == skuDetails.Sku);
                 if (l_inAppData == null)
                 {
                     Debug.LogWarningFormat(
                         "Не найден продукт с идентификатором '{0}'.",
-                        l_skuDetails.Sku);
+                        skuDetails.Sku);
 
                     continue;
                 }
@@ -211,27 +210,26 @@ namespace Cyvatix.WebServices
                 {
                     Debug.LogWarningFormat(
                         "Не найден продукт с идентификатором '{0}'.",
-                        l_skuDetails.Sku);
+                        skuDetails.Sku);
 
                     continue;
                 }
 
                 l_storeProductData.IsLoaded = true;
-                l_storeProductData.Title = l_skuDetails.Title;
-                l_storeProductData.Description = l_skuDetails.Description;
-                l_storeProductData.Price = l_skuDetails.Price;
+                l_storeProductData.Title = skuDetails.Title;
+                l_storeProductData.Description = skuDetails.Description;
+                l_storeProductData.Price = skuDetails.Price;
             }
 
             var purchases = inventory.GetAllPurchases();
             foreach (var purchase in purchases)
             {
-                var l_purchase = purchase;
-                var l_inAppData = Settings.StoreProducts.CurrentInApp.All.FirstOrDefault(data => data.SKU == l_purchase.Sku);
+                var l_inAppData = Settings.StoreProducts.CurrentInApp.All.FirstOrDefault(data => data.SKU == purchase.Sku);
                 if (l_inAppData == null)
                 {
                     Debug.LogWarningFormat(
                         "Не найден продукт с идентификатором '{0}'.",
-                        l_purchase.Sku);
+                        purchase.Sku);
 
                     continue;
                 }
@@ -241,7 +239,7 @@ namespace Cyvatix.WebServices
                 {
                     Debug.LogWarningFormat(
                         "Не найден продукт с идентификатором '{0}'.",
-                        l_purchase.Sku);
+                        purchase.Sku);
 
                     continue;
                 }

@@ -51,13 +51,13 @@ namespace Cyvatix.WebServices
                 if (!Settings.Edition.IsInit()) return m_settings;
                 var path = Settings.Edition.GetString(m_settingsFileName);
                 if (string.IsNullOrEmpty(path)) return m_settings;
-                var temp = (Object)Resources.Load(path);
-                if (temp == null) return m_settings;
+                var asset = Resources.Load(path);
+                if (asset == null) return m_settings;
 
                 // A loaded asset of another type is ignored and the inspector settings are used
                 // instead.
-                if (temp is PrefabManagerSettings)
-                    return temp as PrefabManagerSettings;
+                if (asset is PrefabManagerSettings)
+                    return asset as PrefabManagerSettings;
             }
             return m_settings;
         }

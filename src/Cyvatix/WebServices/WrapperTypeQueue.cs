@@ -33,7 +33,7 @@ namespace Cyvatix.WebServices
         /// Removes and returns the head of the queue. An unknown name or an empty queue gives DUMMY
         /// rather than throwing, so DUMMY is also what an exhausted queue yields.
         /// </summary>
-        public WrapperType Deueue(string queueName)
+        public WrapperType Dequeue(string queueName)
         {
             if (!m_wrapperTypes.ContainsKey(queueName))
             {
@@ -43,12 +43,11 @@ namespace Cyvatix.WebServices
             {
                 return WrapperType.DUMMY;
             }
-            var l_element = m_wrapperTypes[queueName].Dequeue();
-            return l_element;
+            return m_wrapperTypes[queueName].Dequeue();
         }
 
         /// <summary>
-        /// Same fallbacks as Deueue, but the queue is left unchanged.
+        /// Same fallbacks as Dequeue, but the queue is left unchanged.
         /// </summary>
         public WrapperType Peek(string queueName)
         {
@@ -60,8 +59,7 @@ namespace Cyvatix.WebServices
             {
                 return WrapperType.DUMMY;
             }
-            var l_element = m_wrapperTypes[queueName].Peek();
-            return l_element;
+            return m_wrapperTypes[queueName].Peek();
         }
     }
 }

@@ -110,7 +110,7 @@ namespace Cyvatix.WebServices
                         var row = element.Get<List<object>>("wrapperTypes");
 
                         // Entries are enqueued in array order, so the first name in a row comes
-                        // out of Deueue first.
+                        // out of Dequeue first.
                         foreach (var rowElement in row)
                         {
                             string name = Convert.ToString(rowElement);
